@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+using UniRx;
+
+namespace DradaTia.Android
+{
+    [Obsolete("Not working")]
+    public class GyroscopeSensor : ANativeSensor, IObservableRotationSensor
+    {
+        public GyroscopeSensor() : base(SENSOR_TYPE.TYPE_GYROSCOPE, 3)
+        {
+        }
+
+        public IDisposable Subscribe(global::UniRx.IObserver<Quaternion> observer)
+        {
+            return ((global::UniRx.IObservable<float[]>)this).Timestamp().Pairwise((vOld, v) => new Vector3(v.Value[0], v.Value[1], v.Value[2]) * (float) (v.Timestamp - vOld.Timestamp).TotalSeconds)
+                .Select(Quaternion.Euler).Scan(Quaternion.identity, (accu, delta) => accu * delta).Subscribe(observer);
+        }
+    }
+}

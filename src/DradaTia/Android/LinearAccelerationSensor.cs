@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+using UniRx;
+
+namespace DradaTia.Android
+{
+    public class LinearAccelerationSensor : ANativeSensor, IObservableAccelerationSensor
+    {
+        public LinearAccelerationSensor() : base(SENSOR_TYPE.TYPE_LINEAR_ACCELERATION, 3)
+        {
+        }
+
+        public IDisposable Subscribe(global::UniRx.IObserver<Vector3> observer)
+        {
+            return ((global::UniRx.IObservable<float[]>)this).Select(v => new Vector3(v[0], v[1], v[2]))
+                .Select(ChangeOrientation)
+                .Subscribe(observer);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using UniRx;
+
+namespace DradaTia.Android
+{
+    public class RelativeHumiditySensor : ANativeSensor, IObservableHumiditySensor
+    {
+        public RelativeHumiditySensor() : base(SENSOR_TYPE.TYPE_RELATIVE_HUMIDITY, 1)
+        {
+        }
+
+        public IDisposable Subscribe(global::UniRx.IObserver<float> observer)
+        {
+            return ((global::UniRx.IObservable<float[]>)this).Select(v => v[0]).Subscribe(observer);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using UniRx;
+
+namespace DradaTia.Android
+{
+    [Obsolete("Not working")]
+    public class RotationVectorSensor : ANativeSensor, IObservableOrientationSensor
+    {
+        public RotationVectorSensor() : base(SENSOR_TYPE.TYPE_ROTATION_VECTOR, 4)
+        {
+        }
+
+        public IDisposable Subscribe(global::UniRx.IObserver<Quaternion> observer)
+        {
+            return ((global::UniRx.IObservable<float[]>)this).Select(v => new Quaternion(v[3], v[0], v[1], v[2])).Subscribe(observer);
+        }
+    }
+}

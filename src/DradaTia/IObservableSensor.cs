@@ -1,0 +1,9 @@
+using Telletia.Common;
+
+namespace DradaTia
+{
+	public interface IObservableSensor 
+	{
+		bool IsSupported {get;}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+namespace DradaTia
+{
+    /// <summary>
+    /// Keeps interfaces, but always throw NotImplemented exceptions.
+    /// </summary>
+    public class UnsuportedSensor<T> : IObservableSensor<T>, IObservableSensor, UniRx.IObservable<T>
+    {
+        public bool IsSupported
+        {
+            get { return false; }
+        }
+        public IDisposable Subscribe(UniRx.IObserver<T> observer)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DradaTia.Vuforia
+{
+    public class VuforiaSensor : UnsuportedSensor<Quaternion>, IObservableRotationSensor
+    {
+    }
+}

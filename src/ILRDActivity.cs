@@ -1,0 +1,6 @@
+using Telletia.Unity.Activity;
+
+public interface ILRDActivity : IActivity {
+	
+	bool HasBack();
+}

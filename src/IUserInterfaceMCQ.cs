@@ -1,0 +1,5 @@
+using UnityEngine;
+public interface IUserInterfaceMCQ : IUserInterfaceMiniGame
+{
+  void SetData(MCQSettings settings);
+}

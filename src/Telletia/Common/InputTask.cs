@@ -1,0 +1,17 @@
+using System;
+using UniRx;
+
+namespace Telletia.Common {
+  /// <summary>
+  /// A Task receiving an input of InputT only.
+  /// </summary>
+  public abstract class InputTask<InputT> : Task, UniRx.IObserver<InputT> {
+    public virtual void OnCompleted() { }
+
+
+    public virtual void OnError(Exception error) { }
+
+
+    public virtual void OnNext(InputT value) { }
+  }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Telletia.Common.States {
+  public class ParameterAttribute : Attribute {
+  }
+}

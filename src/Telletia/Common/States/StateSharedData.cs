@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Telletia.Common.States {
+  public abstract class StateSharedData {
+  }
+}

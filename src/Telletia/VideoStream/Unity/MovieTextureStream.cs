@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Telletia.VideoStream.Unity
+{
+    public class MovieTextureStream : UnsuportedVideoStreamObservable
+    {
+        public MovieTextureStream()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Telletia.VideoStream.Vuforia
+{
+    public class BackgroundTextureStream : UnsuportedVideoStreamObservable
+    {
+        public BackgroundTextureStream()
+        { }
+    }
+}

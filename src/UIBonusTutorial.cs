@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Telletia.Unity.Common;
+using Telletia.Unity.UI;
+
+public class UIBonusTutorial : AdaptiveUserInterface, IUserInterfaceBonusTutorial
+{
+	public event Action NextWanted;
+
+    public UIBonusTutorial()
+    { }
+
+    protected virtual void OnNextWanted()
+    {
+        Action handler = NextWanted;
+        if (handler != null)
+        {
+            handler();
+        }
+    }
+
+    public void Next()
+    {
+        OnNextWanted();
+    }
+}

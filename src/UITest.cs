@@ -1,0 +1,6 @@
+using UnityEngine;
+using Telletia.Unity.UI;
+
+public class UITest : AdaptiveUserInterface {
+
+}

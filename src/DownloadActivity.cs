@@ -52,7 +52,7 @@ public class DownloadActivity : AbstractUserInterfaceActivity<IUserInterfaceDown
         downloadController.End -= OnDownloadEnd;
         downloadController.Stop();
 
-        GARSAVELApplication.Data = data;
+        LRDApplication.Data = data;
 
         OnUIResult(ActivityResultCode.GOTO_NEXT);
     }

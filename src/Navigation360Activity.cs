@@ -158,7 +158,7 @@ public class Navigation360Activity : AbstractScenesActivity<Navigation360Referen
     protected override void StateLoadingSpecificBegin(object param)
     {
         loadingIndex = 0;
-        settings = Resources.Load<Navigation360Settings>("Navigation360Settings_" + GARSAVELApplication.CurrentSpotId);
+        settings = Resources.Load<Navigation360Settings>("Navigation360Settings_" + LRDApplication.CurrentSpotId);
 
         switch (settings.MappingMethod)
         {

@@ -39,7 +39,7 @@ public class SaveActivity : AbstractAdaptiveUserInterfaceActivity<IUserInterface
     {
         if (reset)
         {
-            GARSAVELApplication.ResetPrefs();
+            LRDApplication.ResetPrefs();
         }
 
         OnUIResult(ActivityResultCode.GOTO_NEXT);

@@ -6,13 +6,13 @@ namespace DradaTia
     /// <summary>
     /// Keeps interfaces, but always throw NotImplemented exceptions.
     /// </summary>
-    public class UnsuportedSensor<T> : IObservableSensor<T>, IObservableSensor, UniRx.IObservable<T>
+    public class UnsuportedSensor<T> : IObservableSensor<T>, IObservableSensor, System.IObservable<T>
     {
         public bool IsSupported
         {
             get { return false; }
         }
-        public IDisposable Subscribe(UniRx.IObserver<T> observer)
+        public IDisposable Subscribe(System.IObserver<T> observer)
         {
             throw new NotImplementedException();
         }

@@ -215,9 +215,9 @@ namespace DradaTia.Android
         {
         }
 
-        private readonly global::UniRx.IObserver<float[]> observer;
-        private readonly global::UniRx.IObservable<float[]> observableNative;
-        private readonly global::UniRx.IObservable<float[]> observable;
+        private readonly global::System.IObserver<float[]> observer;
+        private readonly global::System.IObservable<float[]> observableNative;
+        private readonly global::System.IObservable<float[]> observable;
         private readonly AndroidJavaObject sensor;
         private IDisposable disposable;
         private readonly bool hasSensor;
@@ -241,7 +241,7 @@ namespace DradaTia.Android
             }
         }
 
-        public IDisposable Subscribe(global::UniRx.IObserver<float[]> observer)
+        public IDisposable Subscribe(global::System.IObserver<float[]> observer)
         {
             return observable.Subscribe(observer);
         }

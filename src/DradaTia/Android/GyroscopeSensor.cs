@@ -11,9 +11,9 @@ namespace DradaTia.Android
         {
         }
 
-        public IDisposable Subscribe(global::UniRx.IObserver<Quaternion> observer)
+        public IDisposable Subscribe(global::System.IObserver<Quaternion> observer)
         {
-            return ((global::UniRx.IObservable<float[]>)this).Timestamp().Pairwise((vOld, v) => new Vector3(v.Value[0], v.Value[1], v.Value[2]) * (float) (v.Timestamp - vOld.Timestamp).TotalSeconds)
+            return ((global::System.IObservable<float[]>)this).Timestamp().Pairwise((vOld, v) => new Vector3(v.Value[0], v.Value[1], v.Value[2]) * (float) (v.Timestamp - vOld.Timestamp).TotalSeconds)
                 .Select(Quaternion.Euler).Scan(Quaternion.identity, (accu, delta) => accu * delta).Subscribe(observer);
         }
     }

@@ -10,9 +10,9 @@ namespace DradaTia.Android
         {
         }
 
-        public IDisposable Subscribe(global::UniRx.IObserver<Vector3> observer)
+        public IDisposable Subscribe(global::System.IObserver<Vector3> observer)
         {
-            return ((global::UniRx.IObservable<float[]>)this).Select(v => new Vector3(v[0], v[1], v[2]))
+            return ((global::System.IObservable<float[]>)this).Select(v => new Vector3(v[0], v[1], v[2]))
                 .Select(ChangeOrientation)
                 .Select(v => new Vector3(v[0], v[1], -v[2]))
                 .Subscribe(observer);

@@ -9,9 +9,9 @@ namespace DradaTia.Android
         {
         }
 
-        public IDisposable Subscribe(global::UniRx.IObserver<float> observer)
+        public IDisposable Subscribe(global::System.IObserver<float> observer)
         {
-            return ((global::UniRx.IObservable<float[]>)this).Select(v => v[0]).Subscribe(observer);
+            return ((global::System.IObservable<float[]>)this).Select(v => v[0]).Subscribe(observer);
         }
     }
 }

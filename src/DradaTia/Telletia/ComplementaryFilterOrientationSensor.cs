@@ -6,7 +6,7 @@ namespace DradaTia.Telletia
 {   
     public class ComplementaryFilterOrientationSensor : IObservableOrientationSensor
     {
-        private static global::UniRx.IObservable<Quaternion> observable;
+        private static global::System.IObservable<Quaternion> observable;
 
         private const float MaxAngleCorrection = -1.0f; // Maximum angle of correction in degrees. Use negative value to ignore it.
         private const float CorrectionSpeed = 0.001f;
@@ -35,7 +35,7 @@ namespace DradaTia.Telletia
 
         public bool IsSupported => isSupported;
 
-        public IDisposable Subscribe(global::UniRx.IObserver<Quaternion> observer)
+        public IDisposable Subscribe(global::System.IObserver<Quaternion> observer)
         {
             return observable.Subscribe(observer);
         }

@@ -5,7 +5,7 @@ namespace Telletia.Common {
   /// <summary>
   /// A Task receiving an InputT and producing an OutputT.
   /// </summary>
-  public abstract class InputOutputTask<InputT, OutputT> : OutputTask<OutputT>, UniRx.IObserver<InputT> {
+  public abstract class InputOutputTask<InputT, OutputT> : OutputTask<OutputT>, System.IObserver<InputT> {
     public virtual void OnCompleted() { }
 
 

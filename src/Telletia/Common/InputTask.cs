@@ -5,7 +5,7 @@ namespace Telletia.Common {
   /// <summary>
   /// A Task receiving an input of InputT only.
   /// </summary>
-  public abstract class InputTask<InputT> : Task, UniRx.IObserver<InputT> {
+  public abstract class InputTask<InputT> : Task, System.IObserver<InputT> {
     public virtual void OnCompleted() { }
 
 

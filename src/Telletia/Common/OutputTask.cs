@@ -5,11 +5,11 @@ namespace Telletia.Common {
   /// <summary>
   /// A Task producing an OutputT.
   /// </summary>
-  public abstract class OutputTask<OutputT> : Task, UniRx.IObservable<OutputT> {
+  public abstract class OutputTask<OutputT> : Task, System.IObservable<OutputT> {
     protected Subject<OutputT> Subject = new Subject<OutputT>();
 
 
-    public IDisposable Subscribe(UniRx.IObserver<OutputT> observer) {
+    public IDisposable Subscribe(System.IObserver<OutputT> observer) {
       return Subject.DoOnError((error) => ExceptionOccured(error)).Subscribe(observer);
     }
 

@@ -12,7 +12,7 @@ namespace Telletia.Common
 {
     public static class ProcessExtensions
     {
-        public static UniRx.IObservable<string> StandardOutputObservable(this Process process)
+        public static System.IObservable<string> StandardOutputObservable(this Process process)
         {
             // Without this, Exited is never raised, so TakeUntil would never end the sequence.
             process.EnableRaisingEvents = true;
@@ -40,7 +40,7 @@ namespace Telletia.Common
             return observableLog;
         }
 
-        public static UniRx.IObservable<string> StandardErrorObservable(this Process process)
+        public static System.IObservable<string> StandardErrorObservable(this Process process)
         {
             process.EnableRaisingEvents = true;
 

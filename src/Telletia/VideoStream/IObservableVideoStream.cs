@@ -4,7 +4,7 @@ using Telletia.Common;
 
 namespace Telletia.VideoStream
 {
-	public interface IObservableVideoStream : UniRx.IObservable<StreamedImage>
+	public interface IObservableVideoStream : System.IObservable<StreamedImage>
 
 	{
 		bool IsSupported {get;}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Telletia.VideoStream
+{
+    public interface IObserverVideoStream : IObserver<StreamedImage>, ICollection<IDisposable>, IDisposable
+    {
+    }
+}

@@ -3,6 +3,7 @@ using Telletia.Unity.Common;
 using Telletia.Unity.UI;
 using I2.Loc;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class UILanguage : AdaptiveUserInterface, IUserInterfaceLanguage {
 
@@ -14,7 +15,13 @@ public class UILanguage : AdaptiveUserInterface, IUserInterfaceLanguage {
     public event Action<string> LanguageWanted; 
 
     public void SetLanguages(string[] languages) {
-        
+        Reset();
+        foreach (var language in languages) {
+            var strLanguage = language;
+            var button = Instantiate(buttonPrefab, buttonsLayout, false);
+            button.name = strLanguage;
+            button.GetComponentInChildren<Button>().onClick.AddListener(() => SetLanguage(strLanguage));
+        }
     }
 
     protected virtual void Reset() {

@@ -1,0 +1,30 @@
+// Asset stand-ins: the application settings, the intro's clips and the language source, with small sample data.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class StartAssets
+{
+    public static AudioClip SilentClip(string name)
+    {
+        return AudioClip.Create(name, 44100, 1, 44100, false);
+    }
+
+    [AssetStandIn("ApplicationSettings")]
+    static Object ApplicationSettings()
+    {
+        var settings = ScriptableObject.CreateInstance<ApplicationSettings>();
+        Stage.Set(settings, "spots", new List<SpotData>());
+        return settings;
+    }
+
+    [AssetStandIn("IntroSettings")]
+    static Object IntroSettings()
+    {
+        var settings = ScriptableObject.CreateInstance<IntroSettings>();
+        foreach (var language in new[] { "fr", "en", "bzh" })
+        {
+            Stage.Set(settings, "audioClip_" + language, SilentClip("intro_" + language));
+        }
+        return settings;
+    }
+}

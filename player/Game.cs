@@ -1,0 +1,154 @@
+// The start's own part of the Unity player: the application scene, the scene and asset stand-ins found by their
+// attributes, the frame loop, and the typed commands that stand in for the touch screen.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+[AttributeUsage(AttributeTargets.Method)]
+public class SceneBuilderAttribute : Attribute
+{
+    public readonly string Name;
+    public SceneBuilderAttribute(string name) { Name = name; }
+}
+
+[AttributeUsage(AttributeTargets.Method)]
+public class AssetStandInAttribute : Attribute
+{
+    public readonly string Path;
+    public AssetStandInAttribute(string path) { Path = path; }
+}
+
+public static class Game
+{
+    public static LRDApplication Application { get; private set; }
+
+    // Starts the game as the Unity player would: stand-ins registered, application scene built, first frame run.
+    public static LRDApplication Boot()
+    {
+        FrameLoop.Reset();
+        foreach (var method in typeof(Game).Assembly.GetTypes()
+                     .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+        {
+            var scene = method.GetCustomAttribute<SceneBuilderAttribute>();
+            if (scene != null)
+            {
+                var m = method;
+                SceneManager.RegisterBuilder(scene.Name, () => m.Invoke(null, null));
+            }
+            var asset = method.GetCustomAttribute<AssetStandInAttribute>();
+            if (asset != null)
+            {
+                var m = method;
+                Resources.Register(asset.Path, () => (Object)m.Invoke(null, null));
+            }
+        }
+        SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene loaded: " + scene.name);
+        SceneManager.sceneUnloaded += scene => Console.WriteLine("scene unloaded: " + scene.name);
+        Application = ApplicationScene.Build();
+        Frames(1);
+        return Application;
+    }
+
+    public static void Frames(int count)
+    {
+        for (var i = 0; i < count; i++)
+        {
+            FrameLoop.Step();
+        }
+    }
+
+    // The active object of that name in the loaded scenes, the last one built first.
+    public static GameObject Find(string name)
+    {
+        for (var i = SceneManager.sceneCount - 1; i >= 0; i--)
+        {
+            foreach (var root in SceneManager.GetSceneAt(i).GetRootGameObjects())
+            {
+                var found = root.GetComponentsInChildren<Transform>(false).FirstOrDefault(t => t.name == name);
+                if (found != null)
+                {
+                    return found.gameObject;
+                }
+            }
+        }
+        return null;
+    }
+
+    static GameObject Require(string name)
+    {
+        var go = Find(name);
+        if (go == null)
+        {
+            throw new ArgumentException("no active object named " + name);
+        }
+        return go;
+    }
+
+    public static void Click(string name)
+    {
+        var go = Require(name);
+        foreach (var handler in go.GetComponents<IPointerClickHandler>())
+        {
+            handler.OnPointerClick(new PointerEventData(EventSystem.current) { position = go.transform.position });
+        }
+    }
+
+    public static void Type(string name, string text)
+    {
+        var go = Require(name);
+        var tmpField = go.GetComponent<TMPro.TMP_InputField>();
+        if (tmpField != null)
+        {
+            tmpField.text = text;
+            tmpField.onEndEdit.Invoke(text);
+        }
+    }
+
+    // Begin-drag at the object's position, drag to the screen point, end-drag there.
+    public static void Drag(string name, float x, float y)
+    {
+        var go = Require(name);
+        var start = (Vector2)go.transform.position;
+        var data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start };
+        foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+        data.delta = new Vector2(x, y) - start;
+        data.position = new Vector2(x, y);
+        foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+        foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+    }
+
+    // One typed command; false when it is quit.
+    public static bool Command(string line)
+    {
+        var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return true;
+        }
+        try
+        {
+            switch (words[0])
+            {
+                case "quit": return false;
+                case "wait": Frames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
+                case "click": Click(words[1]); break;
+                case "type": Type(words[1], words.Length > 2 ? words[2] : ""); break;
+                case "drag":
+                    var xy = words[2].Split(' ');
+                    Drag(words[1], float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture),
+                         float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture));
+                    break;
+                default: Console.WriteLine("commands: click NAME, type NAME TEXT, drag NAME X Y, wait N, quit"); break;
+            }
+        }
+        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        {
+            Console.WriteLine(e.Message);
+        }
+        return true;
+    }
+}

@@ -1,0 +1,138 @@
+// Scene stand-in helpers: objects built as a scene file would hold them, their serialized fields set as Unity's
+// loader sets them (before Awake), null references filled with blank placeholders named after the field.
+using System;
+using System.Linq;
+using System.Reflection;
+using Telletia.Unity.Activity;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public static class Stage
+{
+    const BindingFlags Instance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    // An object with the ReferencedObject id the activity looks up and the component it asks for; setup runs on
+    // the filled component before the object wakes.
+    public static T Build<T>(UIReferencedObjectIds id, Action<T> setup = null, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+        }
+        if (id != UIReferencedObjectIds.NONE)
+        {
+            go.AddComponent<UIReferencedObject>().Id = id;
+        }
+        var component = Add<T>(go);
+        Fill(component);
+        setup?.Invoke(component);
+        go.SetActive(true);
+        return component;
+    }
+
+    // AddComponent with the components its class requires added first, as the editor does.
+    public static T Add<T>(GameObject go) where T : Component
+    {
+        return (T)Add(go, typeof(T));
+    }
+
+    static Component Add(GameObject go, Type type)
+    {
+        foreach (var required in type.GetCustomAttributes<RequireComponent>(true)
+                     .SelectMany(r => new[] { r.m_Type0, r.m_Type1, r.m_Type2 }).Where(t => t != null))
+        {
+            if (go.GetComponent(required) == null)
+            {
+                Add(go, required);
+            }
+        }
+        return go.GetComponent(type) as Component ?? go.AddComponent(type);
+    }
+
+    // Sets a serialized field, searching the class chain.
+    public static void Set(object target, string field, object value)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, Instance | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    // Fills each null serialized GameObject/Component reference with a blank child object named after the field.
+    public static void Fill(Component component, int depth = 2)
+    {
+        for (var t = component.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType)
+        {
+            foreach (var f in t.GetFields(Instance | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsStatic || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(component) != null)
+                {
+                    continue;
+                }
+                if (f.FieldType == typeof(GameObject))
+                {
+                    f.SetValue(component, (f.Name.Contains("Prefab") ? Prefab(f.Name) : Child(component, f.Name)).gameObject);
+                }
+                else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                {
+                    var child = Child(component, f.Name);
+                    var placeholder = f.FieldType == typeof(Transform) ? child : Add(child.gameObject, f.FieldType);
+                    f.SetValue(component, placeholder);
+                    if (depth > 0)
+                    {
+                        Fill(placeholder, depth - 1);
+                    }
+                }
+            }
+        }
+    }
+
+    // A prefab stand-in: active itself, kept under an inactive holder so that it neither wakes nor is clicked.
+    public static Transform Prefab(string name)
+    {
+        var holder = new GameObject("prefabs");
+        holder.SetActive(false);
+        var go = new GameObject(name);
+        go.transform.SetParent(holder.transform, false);
+        return go.transform;
+    }
+
+    public static T Get<T>(object target, string field)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, Instance | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                return (T)f.GetValue(target);
+            }
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    static Transform Child(Component parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.transform;
+    }
+
+    // A button that calls what the scene's OnClick would call.
+    public static Button Button(Transform parent, string name, UnityAction onClick)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        var button = go.AddComponent<Button>();
+        button.onClick.AddListener(onClick);
+        return button;
+    }
+}

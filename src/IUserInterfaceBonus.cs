@@ -1,0 +1,2 @@
+public interface IUserInterfaceBonus : Telletia.Unity.UI.IAdaptiveUserInterface {
+}

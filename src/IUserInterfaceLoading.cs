@@ -1,0 +1,2 @@
+public interface IUserInterfaceLoading : Telletia.Unity.UI.IAdaptiveUserInterface {
+}

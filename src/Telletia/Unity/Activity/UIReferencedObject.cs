@@ -1,0 +1,8 @@
+using Telletia.Unity.Common;
+
+namespace Telletia.Unity.Activity
+{
+    public class UIReferencedObject : ReferencedObject<UIReferencedObjectIds>
+    {
+    }
+}

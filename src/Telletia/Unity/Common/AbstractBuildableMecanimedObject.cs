@@ -1,0 +1,6 @@
+namespace Telletia.Unity.Common
+{
+    public abstract class AbstractBuildableMecanimedObject<T> : MecanimedObject where T : AbstractBuildableAnimatorController
+    {
+    }
+}

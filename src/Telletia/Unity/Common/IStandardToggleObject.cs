@@ -1,0 +1,10 @@
+namespace Telletia.Unity.Common
+{
+    public interface IStandardToggleObject
+    {
+        void On();
+        void Off();
+        bool IsOn();
+        bool IsOff();
+    }
+}

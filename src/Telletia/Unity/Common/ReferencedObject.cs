@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Telletia.Unity.Common
+{
+    public class ReferencedObject<T> : MonoBehaviour where T : struct
+    {
+        public T Id;
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine's Ray (Unity engine).
+namespace UnityEngine
+{
+    public partial struct Ray
+    {
+        public Vector3 origin;
+        public Vector3 direction;
+
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+    }
+}

@@ -40,7 +40,7 @@ namespace Telletia.Common
 
         private TaskGroupFillTotalProgressMode fillTotalProgressMode = TaskGroupFillTotalProgressMode.SetAsAverage;
         private TaskGroupTaskRemovalStrategy taskRemovalStrategy = TaskGroupTaskRemovalStrategy.WaitForAllDisposed;
-        private TaskGroupDisposalStrategy groupDisposalStrategy = TaskGroupDisposalStrategy.DisposeOnDone;
+        private TaskGroupDisposalStrategy groupDisposalStrategy = TaskGroupDisposalStrategy.DisposeWhenDone;
 
         private float minimumProgressRatio = 0.0f;
         private float maximumProgressRatio = 1.0f;
@@ -398,13 +398,13 @@ namespace Telletia.Common
             if (!isPaused && isDone)
             {
                 tasks.Clear();
-                if (groupDisposalStrategy == TaskGroupDisposalStrategy.DisposeOnDone)
+                if (groupDisposalStrategy == TaskGroupDisposalStrategy.DisposeWhenDone)
                 {
                     Dispose();
                 }
             }
 
-            if (taskRemovalStrategy == TaskGroupTaskRemovalStrategy.WaitForAllDestroyed)
+            if (taskRemovalStrategy == TaskGroupTaskRemovalStrategy.RemoveWhenDisposed)
             {
                 tasks.RemoveAll((task) => { return task.Status == TaskStatus.Disposed; });
             }

@@ -184,6 +184,13 @@ public class CommonTests
         Run(download());
         Assert.Equal("hello", text);
 
+        var failures = new List<Exception>();
+        var missing = new Sequential("missing") { ExceptionAction = (task, exception) => failures.Add(exception) };
+        missing.AddChainedTasks(new DownloadAndCreateBundle(root + "missing.bundle"), new CustomInput<AssetBundle>(b => { }));
+        missing.Start();
+        RunUntil(() => failures.Count > 0);
+        Assert.Contains("not stored in cache", failures.Single().Message);
+
         GameObject knight = null;
         var create = new Sequential("create");
         create.AddChainedTasks(new CreateBundle(zip.ToArray()), new ExtractPrefabFromBundle(),

@@ -21,7 +21,7 @@ namespace Telletia.VideoStream.Unity
         public static ImageProviderDevice[] AvailableDevices {
             get {
                 if (_AvailableDevices == null) {
-                    _AvailableDevices = WebCamTexture.devices.Select((d, i) => new ImageProviderDevice(d.name, d.isFrontFacing ? ImageProviderDevice.FrontFacingStatus.Yes : ImageProviderDevice.FrontFacingStatus.No, i)).ToArray ();
+                    _AvailableDevices = WebCamTexture.devices.Select((d, i) => new ImageProviderDevice(d.name, d.isFrontFacing ? ImageProviderDevice.FrontFacingStatus.FrontFacing : ImageProviderDevice.FrontFacingStatus.BackFacing, i)).ToArray ();
                 }
                 return _AvailableDevices;
             }

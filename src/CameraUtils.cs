@@ -7,6 +7,6 @@ public static class CameraUtils {
 	}
 
 	public static float Focal2Fov(float focal, float size) {
-		return 2f * Mathf.Atan(size / 2f / focal) * Mathf.Rad2Deg;
+		return 2f * (float)System.Math.Atan(size / 2f / focal) * Mathf.Rad2Deg;
 	}
 }

@@ -3,6 +3,7 @@
  * points gives a distance and a bearing, which are split into east on x and north on z, with the
  * altitude difference on y. The observable overloads apply the same mapping to each emitted fix.
  */
+using System;
 using UnityEngine;
 using UniRx;
 using GeographicLib;

@@ -5,6 +5,7 @@
  * rotation, then converts it to orientation angles. The Java SensorManager class and the default
  * display are fetched once in the constructor and reused for every reading.
  */
+using System;
 using UniRx;
 using UnityEngine;
 
@@ -50,7 +51,7 @@ namespace DradaTia.Android
         {
             float[] R1 = new float[9], R2 = new float[9], I = null, V = new float[3];
             return accelero
-                .ZipLatest(compass, (gravity, geomagnetic) => cSensorManager.CallStatic<bool>("getRotationMatrix", R1, I, gravity, geomagnetic))
+                .ZipLatest<float[], float[], bool>(compass, (gravity, geomagnetic) => cSensorManager.CallStatic<bool>("getRotationMatrix", R1, I, gravity, geomagnetic))
                 .Where(b => b)
                 .Where(b => RemapCoordinateSystem((ANativeSensor.ROTATION)display.Call<int>("getRotation"), R1, R2))
                 .Where(b => cSensorManager.CallStatic<bool>("getOrientation", R2, V))

@@ -36,7 +36,10 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         {
             new LanguageActivity(),
             new SaveActivity(),
-            new IntroActivity()
+            new IntroActivity(),
+            new MCQActivity(),
+            new PuzzleActivity(),
+            new MarketGameActivity()
         };
         return lrdActivities;
     }

@@ -1,0 +1,101 @@
+// The mini-games through LRDApplication: MCQ, Puzzle and Market game, their instructions and congratulations.
+using I2.Loc;
+using Telletia.Unity.Common;
+using UnityEngine;
+using Xunit;
+
+public class MiniGameTests
+{
+    static string Term(Component ui, string field) => Stage.Get<Localize>(ui, field).Term;
+
+    static bool StaysAt(GameObject go, Vector3 position) => Vector3.Distance(go.transform.position, position) < 0.01f;
+
+    static UICongratulations Congratulated(string term)
+    {
+        var congratulations = Play.Ui<UICongratulations>();
+        Play.Until(() => congratulations.IsOn());
+        Assert.Equal(term, Term(congratulations, "textCongrats"));
+        return congratulations;
+    }
+
+    [Fact]
+    public void MCQ_MarksWrongBadRightGood_CongratulatesAfterLastQuestion_NextGoesToMap()
+    {
+        Play.Start();
+        Play.OpenSpot<MCQActivity>();
+        Assert.False(Play.Ui<UIInstructions>().IsOn(true));
+        Play.Until(() => Game.Find("mcq_q1_a1") != null);
+
+        Game.Click("mcq_q1_a1");
+        Game.Click("buttonValidate");
+        Game.Frames(1);
+        Assert.True(Game.Find("mcq_q1_a1").GetComponent<MCQToggle>().IsCurrentState("stateBad"));
+        Assert.True(Game.Find("mcq_q1_a2").GetComponent<MCQToggle>().IsCurrentState("stateGood"));
+
+        Game.Click("buttonValidate");
+        Play.Until(() => Game.Find("mcq_q2_a1") != null);
+        Game.Click("mcq_q2_a1");
+        Game.Click("buttonValidate");
+        Game.Click("buttonValidate");
+        Congratulated("mcq_congratulation");
+
+        Game.Click("buttonNext");
+        Play.Until(() => Play.IsRunning<MapActivity>());
+    }
+
+    [Fact]
+    public void Puzzle_PieceStaysOnItsSlotOnly_AllPlacedCongratulates()
+    {
+        Play.Start();
+        Play.OpenSpot<PuzzleActivity>();
+        var instructions = Play.Ui<UIInstructions>();
+        Assert.True(instructions.IsOn(true));
+        Assert.Equal("puzzle_tutorial", Term(instructions, "textInstruction"));
+        Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
+        Game.Frames(1);
+
+        var piece = Game.Find("piece1");
+        var tray = piece.transform.parent;
+        var inTray = piece.transform.position;
+        var vibrations = Handheld.vibrations;
+        Game.Drag("piece1", 1230f, 810f);
+        Assert.Equal(tray, piece.transform.parent);
+        Assert.True(StaysAt(piece, inTray));
+        Assert.Equal(vibrations + 1, Handheld.vibrations);
+
+        Game.Drag("piece1", 690f, 810f);
+        Assert.Equal("puzzleArea", piece.transform.parent.name);
+        Assert.True(StaysAt(piece, new Vector3(690f, 810f, 0f)));
+        Assert.False(Play.Ui<UICongratulations>().IsOn(true));
+
+        Game.Drag("piece2", 1230f, 810f);
+        Game.Drag("piece3", 690f, 270f);
+        Game.Drag("piece4", 1230f, 270f);
+        Congratulated("puzzle_congratulation");
+    }
+
+    [Fact]
+    public void MarketGame_ItemAcceptedByBasketOfItsTypeOnly_AllSortedCongratulates()
+    {
+        Play.Start();
+        Play.OpenSpot<MarketGameActivity>();
+        Assert.Equal("marketGame_tutorial", Term(Play.Ui<UIInstructions>(), "textInstruction"));
+        Game.Frames(1);
+
+        var apple = Game.Find("apple");
+        var shelf = apple.transform.position;
+        Game.Drag("apple", 1440f, 300f);
+        Game.Frames(1);
+        Assert.True(apple.activeSelf);
+        Assert.True(StaysAt(apple, shelf));
+        Assert.True(Game.Find("basketDrink").GetComponent<MarketBasket>().IsCurrentState("stateBad"));
+
+        Game.Drag("apple", 480f, 300f);
+        Assert.False(apple.activeSelf);
+        Game.Drag("carrot", 480f, 300f);
+        Assert.False(Play.Ui<UICongratulations>().IsOn(true));
+        Game.Drag("cider", 1440f, 300f);
+        Assert.Equal("3/3 items found", Stage.Get<TMPro.TextMeshProUGUI>(Play.Ui<UIMarketGame>(), "textItemFound").text);
+        Congratulated("marketGame_congratulation");
+    }
+}

@@ -21,6 +21,10 @@ public static class Languages
         source.AddTerm("puzzle_congratulation", "Bravo, le puzzle est fini !", "Well done, the puzzle is done!", "Brav, echu eo ar puzzle !");
         source.AddTerm("marketGame_tutorial", "Range chaque produit dans son panier.", "Put each product in its basket.", "Laka pep produ en e baner.");
         source.AddTerm("marketGame_congratulation", "Bravo, tout est rangé !", "Well done, all is sorted!", "Brav, renket eo pep tra !");
+        source.AddTerm("ra_calibration_tutorial", "Fais glisser le curseur pour aligner le modèle sur le lieu.", "Slide to line the model up with the place.", "Ruzit evit lakaat ar patrom war al lec'h.");
+        source.AddTerm("raCastle_tutorial", "Regarde autour de toi : le château revit.", "Look around you: the castle lives again.", "Sell tro-dro dit : adc'hoari a ra ar c'hastell.");
+        source.AddTerm("raGate_tutorial", "Lance le combat des chevaliers devant la porte.", "Start the knights' fight at the gate.", "Loc'h emgann ar varc'hegerien dirak an nor.");
+        source.AddTerm("raGate_photo_tutorial", "Prends une photo et reçois-la par mail.", "Take a photo and get it by mail.", "Tenn ur poltred ha resev anezhañ dre bostel.");
         return source;
     }
 }

@@ -1,0 +1,115 @@
+// Scene stand-ins for the AR activities: the models (sensor referential, AR camera, knights and gate) and the
+// camera-view screens (video container, calibration slider and toggle, instructions, photo form).
+using Telletia.Unity.Activity;
+using Telletia.Unity.Common;
+using Telletia.Unity.UI;
+using Telletia.VideoStream.Observers;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class ARScenes
+{
+    [SceneBuilder("CastleModel")]
+    static void CastleModel()
+    {
+        Model("castleModel");
+    }
+
+    [SceneBuilder("GateModel")]
+    static void GateModel()
+    {
+        Model("gateModel");
+        Stage.Build<RAGateKnightController>(UIReferencedObjectIds.REF_4, controller =>
+        {
+            var knights = new RAGateKnight[2];
+            for (var i = 0; i < knights.Length; i++)
+            {
+                var go = new GameObject("knight" + i);
+                go.transform.SetParent(controller.transform, false);
+                knights[i] = Stage.Add<RAGateKnight>(go);
+                go.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
+                {
+                    Triggers = { ["triggerFight"] = (1, "Fight"), ["triggerIdle"] = (1, "Idle") }
+                };
+            }
+            Stage.Set(controller, "knights", knights);
+        });
+        Stage.Build<StandardToggleObject>(UIReferencedObjectIds.REF_5).name = "gate";
+    }
+
+    [SceneBuilder("RACastleActivity")]
+    static void RACastle()
+    {
+        Screen<UIRACastle>();
+        Instructions();
+    }
+
+    [SceneBuilder("RAGateActivity")]
+    static void RAGate()
+    {
+        Screen<UIRAGate>(ui =>
+        {
+            Stage.Get<ToggleButton>(ui, "animationButton").Click += ui.PlayAnimation;
+            Stage.Button(ui.transform, "buttonScreenshot", ui.Screenshot);
+        });
+        Instructions();
+        Stage.Build<CaptureAndSave>(UIReferencedObjectIds.REF_9);
+        Stage.Build<UIRAGateScreenshot>(UIReferencedObjectIds.UI_1, ui =>
+        {
+            ui.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
+            {
+                Triggers = { ["triggerPreview"] = (2, "statePreview"), ["triggerMail"] = (2, "stateMail"), ["triggerError"] = (2, "stateError") }
+            };
+            Stage.Add<AspectRatioFitter>(Stage.Get<RawImage>(ui, "previewContainer").gameObject);
+            Stage.Get<Button>(ui, "sendButton").onClick.AddListener(ui.Send);
+            Stage.Button(ui.transform, "buttonBack", ui.Back);
+            Stage.Button(ui.transform, "buttonSave", ui.Save);
+            Stage.Button(ui.transform, "buttonRetry", ui.Retry);
+        });
+    }
+
+    // The sensors' referential, the model apart from it, and the AR camera that SensorsAR turns.
+    static void Model(string model)
+    {
+        var referentiel = new GameObject("referentiel");
+        referentiel.AddComponent<UIReferencedObject>().Id = UIReferencedObjectIds.REF_1;
+        new GameObject(model);
+        var camera = new GameObject("ARCamera");
+        camera.SetActive(false);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<SensorsAR>().referentiel = referentiel.transform;
+        camera.SetActive(true);
+    }
+
+    static void Screen<T>(System.Action<T> setup = null) where T : UIRAActivity
+    {
+        Stage.Build<T>(UIReferencedObjectIds.UI_ACTIVITY, ui =>
+        {
+            ui.gameObject.AddComponent<Canvas>();
+            Stage.Add<RectTransform>(ui.gameObject);
+            var container = Stage.Get<RawImage>(ui, "webCamTextureContainer");
+            Stage.Add<RectTransform>(container.gameObject);
+            Stage.Set(ui, "videoStreamObserver", Stage.Add<UiRawImageObserverMB>(container.gameObject));
+            Stage.Set(ui, "objectsOnInCalibration", new[] { Panel(ui, "calibrationPanel") });
+            Stage.Set(ui, "objectsOffInCalibration", new[] { Panel(ui, "arPanel") });
+            Stage.Button(ui.transform, "buttonCalibration", ui.ToggleCalibration);
+            setup?.Invoke(ui);
+        });
+    }
+
+    static GameObject Panel(Component parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        Stage.Add<StandardToggleObject>(go);
+        return go;
+    }
+
+    static void Instructions()
+    {
+        Stage.Build<UIInstructions>(UIReferencedObjectIds.UI_8, ui => ui.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
+        {
+            Triggers = { ["triggerOpen"] = (2, "stateOpened"), ["triggerClose"] = (2, "stateClosed") }
+        });
+    }
+}

@@ -9,6 +9,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
     private const string DruidPrefKey = "druid_";
 
     [SerializeField]
+    private UIMenu uiMenu;
+
+    [SerializeField]
     private UIBack uiBack;
 
     [SerializeField]
@@ -36,20 +39,60 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         {
             new LanguageActivity(),
             new SaveActivity(),
-            new IntroActivity()
+            new IntroActivity(),
+            new MapActivity()
         };
         return lrdActivities;
     }
 
     protected override int GetHomeActivityIndex()
     {
-        return 0;
+        return lrdActivities.FindIndex(activity => activity is MapActivity);
     }
 
     protected override void Initialize()
     {
         settings = applicationSettings;
         uiBack.BackWanted += OnBackWanted;
+        uiMenu.MapWanted += GoToHomeActivity;
+        uiMenu.LanguageWanted += OnLanguageWanted;
+        uiMenu.SpotWanted += OnSpotWanted;
+        uiMenu.SetSpots(settings.Spots);
+        ShowMenu(true);
+    }
+
+    protected override void OnActivityResult(ActivityResultCode result)
+    {
+        switch (result)
+        {
+            case ActivityResultCode.GOTO_NEXT:
+                if (currentActivityIndex == GetHomeActivityIndex())
+                {
+                    GoToSpotActivity();
+                }
+                else
+                {
+                    GoToNextActivity();
+                }
+                break;
+            case ActivityResultCode.GOTO_MAP:
+                GoToHomeActivity();
+                break;
+            default:
+                base.OnActivityResult(result);
+                break;
+        }
+    }
+
+    // Leaving a spot's activity unlocks the spot's druid.
+    protected override void OnActivityStop()
+    {
+        var position = currentActivityIndex - GetHomeActivityIndex() - 1;
+        if (position >= 0 && position < settings.Spots.Count)
+        {
+            PlayerPrefs.SetInt(DruidPrefKey + settings.Spots[position].Id, 1);
+            PlayerPrefs.Save();
+        }
     }
 
     protected override void StateLoadingActivityBegin(object param)
@@ -74,6 +117,18 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     #region Overlays
 
+    public void ShowMenu(bool show)
+    {
+        if (show)
+        {
+            uiMenu.On();
+        }
+        else
+        {
+            uiMenu.Off();
+        }
+    }
+
     public void ShowBack(bool show)
     {
         if (show)
@@ -92,6 +147,23 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         {
             GoToHomeActivity();
         }
+    }
+
+    private void OnLanguageWanted()
+    {
+        GoToActivity(lrdActivities.FindIndex(activity => activity is LanguageActivity));
+    }
+
+    private void OnSpotWanted(int id)
+    {
+        CurrentSpotId = id;
+        GoToSpotActivity();
+    }
+
+    // The spot activities follow the Map in the order of the spots.
+    private void GoToSpotActivity()
+    {
+        GoToActivity(GetHomeActivityIndex() + 1 + settings.Spots.FindIndex(spot => spot.Id == CurrentSpotId));
     }
 
     public void OnDimensionsChange()

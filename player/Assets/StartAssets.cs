@@ -13,7 +13,14 @@ public static class StartAssets
     static Object ApplicationSettings()
     {
         var settings = ScriptableObject.CreateInstance<ApplicationSettings>();
-        Stage.Set(settings, "spots", new List<SpotData>());
+        var spots = new List<SpotData>();
+        for (var id = 1; id <= MapAssets.SpotLocations.Length; id++)
+        {
+            var spot = new SpotData();
+            Stage.Set(spot, "id", id);
+            spots.Add(spot);
+        }
+        Stage.Set(settings, "spots", spots);
         return settings;
     }
 

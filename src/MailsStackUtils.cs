@@ -1,0 +1,7 @@
+public static class MailsStackUtils
+{
+    public static int GetMailsCount()
+    {
+        return 0;
+    }
+}

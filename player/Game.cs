@@ -48,6 +48,7 @@ public static class Game
         }
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene loaded: " + scene.name);
         SceneManager.sceneUnloaded += scene => Console.WriteLine("scene unloaded: " + scene.name);
+        ContentServer.Use(ContentServer.Folder);
         Application = ApplicationScene.Build();
         Frames(1);
         return Application;

@@ -28,12 +28,15 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     public static int CurrentSpotId;
 
+    public static JSONDatas Data;
+
     #region AbstractActivitiesApplication
 
     protected override List<ILRDActivity> GetActivites()
     {
         lrdActivities = new List<ILRDActivity>
         {
+            new DownloadActivity(connectToProductionServer),
             new LanguageActivity(),
             new SaveActivity(),
             new IntroActivity()

@@ -22,7 +22,9 @@ namespace UnityEngine.Networking
 
         internal WebTransfer(string url, string method, byte[] body = null, string contentType = null)
         {
-            System.Threading.Tasks.Task.Run(() => Run(url, method, body, contentType));
+            // A local file (file:// or a plain path) is read at once, as a frame-counted run expects.
+            if (url.StartsWith("http://") || url.StartsWith("https://")) System.Threading.Tasks.Task.Run(() => Run(url, method, body, contentType));
+            else Run(url, method, body, contentType).Wait();
         }
 
         internal bool isDone { get { return done; } }

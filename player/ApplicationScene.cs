@@ -32,6 +32,7 @@ public static class ApplicationScene
         Stage.Set(app, "uiBack", Stage.Build<UIBack>(UIReferencedObjectIds.NONE, ui => Stage.Button(ui.transform, "buttonBack", ui.Back), go.transform));
         Stage.Set(app, "uiLoading", Stage.Build<UILoading>(UIReferencedObjectIds.NONE, null, go.transform));
         Stage.Set(app, "applicationSettings", Resources.Load<ApplicationSettings>("ApplicationSettings"));
+        Stage.Set(app, "mailServiceUrl", MailService.Start());
         Stage.Set(Stage.Add<UIScreenOrientationChanged>(go), "application", app);
         go.SetActive(true);
         return app;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Telletia.Unity.Activity;
+using Telletia.Unity.Utils;
 using UnityEngine;
 
 public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
@@ -23,6 +24,11 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
     [SerializeField]
     private bool connectToProductionServer;
 
+    [SerializeField]
+    private string mailServiceUrl;
+
+    private MailController mailController;
+
     private static ApplicationSettings settings;
 
     private List<ILRDActivity> lrdActivities;
@@ -37,6 +43,7 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     protected override List<ILRDActivity> GetActivites()
     {
+        mailController = new MailController(mailServiceUrl);
         lrdActivities = new List<ILRDActivity>
         {
             new DownloadActivity(connectToProductionServer),
@@ -46,7 +53,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
             new MapActivity(),
             new MCQActivity(),
             new PuzzleActivity(),
-            new MarketGameActivity()
+            new MarketGameActivity(),
+            new RACastleActivity(),
+            new RAGateActivity(mailController)
         };
         return lrdActivities;
     }
@@ -63,6 +72,8 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         uiMenu.MapWanted += GoToHomeActivity;
         uiMenu.LanguageWanted += OnLanguageWanted;
         uiMenu.SpotWanted += OnSpotWanted;
+        uiMenu.SendingMailWanted += OnSendingMailWanted;
+        mailController.SendingEnd += error => uiMenu.UpdateSendingMail();
         uiMenu.SetSpots(settings.Spots);
         ShowMenu(true);
     }
@@ -164,6 +175,11 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
     {
         CurrentSpotId = id;
         GoToSpotActivity();
+    }
+
+    private void OnSendingMailWanted()
+    {
+        mailController.Start(MailsStackUtils.PopAll());
     }
 
     // The spot activities follow the Map in the order of the spots.

@@ -62,7 +62,7 @@ public static class ARScenes
             };
             Stage.Add<AspectRatioFitter>(Stage.Get<RawImage>(ui, "previewContainer").gameObject);
             Stage.Get<Button>(ui, "sendButton").onClick.AddListener(ui.Send);
-            Stage.Button(ui.transform, "buttonBack", ui.Back);
+            Stage.Button(ui.transform, "buttonClose", ui.Back);
             Stage.Button(ui.transform, "buttonSave", ui.Save);
             Stage.Button(ui.transform, "buttonRetry", ui.Retry);
         });

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 
 public static partial class MailService
 {
@@ -45,7 +46,8 @@ public static partial class MailService
             listener = new HttpListener();
             listener.Prefixes.Add(Url);
             listener.Start();
-            Serve(listener);
+            var l = listener;
+            new Thread(() => Serve(l)) { IsBackground = true }.Start();
         }
         return Url;
     }
@@ -56,12 +58,12 @@ public static partial class MailService
         listener = null;
     }
 
-    static async void Serve(HttpListener l)
+    static void Serve(HttpListener l)
     {
         while (true)
         {
             HttpListenerContext context;
-            try { context = await l.GetContextAsync(); }
+            try { context = l.GetContext(); }
             catch (Exception) { return; }
             var fields = new StreamReader(context.Request.InputStream).ReadToEnd().Split('&')
                 .Select(f => f.Split('=')).Where(f => f.Length == 2)

@@ -1,0 +1,120 @@
+// AR activities through LRDApplication: the camera stream and calibration (RACastle), the knights and the photo
+// mailed through the loopback photo-mail service (RAGate), and a mail waiting while the service is down.
+using System;
+using System.Threading;
+using I2.Loc;
+using Telletia.Unity.Common;
+using Telletia.Unity.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ARTests : IDisposable
+{
+    // Leaving the activity ends its run, which lets go of Capture and Save's static events.
+    public void Dispose()
+    {
+        MailService.Start();
+        if (Play.Current is RAGateActivity)
+        {
+            Game.Click("buttonBack");
+            Play.Until(() => !(Play.Current is RAGateActivity));
+        }
+    }
+
+    // The photo-mail service answers in real time, not in frames.
+    static void Wait(Func<bool> condition) => Play.Until(() => { Thread.Sleep(2); return condition(); }, 3000);
+
+    static string InstructionsTerm => Stage.Get<Localize>(Play.Ui<UIInstructions>(), "textInstruction").Term;
+
+    static bool IsState(Component target, int layer, string state) => target.GetComponent<Animator>().GetCurrentAnimatorStateInfo(layer).IsName(state);
+
+    // Screenshot, preview, save, mail form filled and sent; runs until the form has closed.
+    static void SendPhoto(string name, string mail)
+    {
+        var screenshot = Play.Ui<UIRAGateScreenshot>();
+        Game.Click("buttonScreenshot");
+        Play.Until(() => IsState(screenshot, 2, "statePreview"));
+        Assert.True(screenshot.IsOn());
+        Game.Click("buttonSave");
+        Play.Until(() => IsState(screenshot, 2, "stateMail"));
+        Game.Type("nameField", name);
+        Game.Type("mailField", mail);
+        Game.Frames(1);
+        Game.Click("sendButton");
+        Wait(() => screenshot.IsOff());
+    }
+
+    [Fact]
+    public void RACastle_ShowsTheCameraAndTogglesCalibration()
+    {
+        Play.Start();
+        Play.OpenSpot<RACastleActivity>();
+        Game.Frames(2);
+
+        var video = Game.Find("webCamTextureContainer").GetComponent<RawImage>();
+        Assert.True(video.enabled);
+        Assert.IsType<WebCamTexture>(video.texture);
+        Assert.Equal("ra_calibration_tutorial", InstructionsTerm);
+        Assert.True(Game.Find("calibrationPanel").GetComponent<StandardToggleObject>().IsOn());
+
+        Game.Find("slider").GetComponent<Slider>().value = 1f;
+        Assert.Equal(90f, Game.Find("referentiel").transform.rotation.eulerAngles.y, 1);
+
+        Game.Click("buttonCalibration");
+        Game.Frames(1);
+        Assert.Equal("raCastle_tutorial", InstructionsTerm);
+        Assert.True(Game.Find("calibrationPanel").GetComponent<StandardToggleObject>().IsOff());
+        Assert.True(Game.Find("arPanel").GetComponent<StandardToggleObject>().IsOn());
+
+        Game.Click("buttonCalibration");
+        Assert.Equal("ra_calibration_tutorial", InstructionsTerm);
+    }
+
+    [Fact]
+    public void RAGate_KnightsFightAndThePhotoIsMailed()
+    {
+        Play.Start();
+        Play.OpenSpot<RAGateActivity>();
+        Game.Click("buttonCalibration");
+        Play.Until(() => Game.Find("animationButton").GetComponent<ToggleButton>().IsOn());
+
+        Game.Click("animationButton");
+        Game.Frames(1);
+        foreach (var knight in Play.Ui<RAGateKnightController>().GetComponentsInChildren<RAGateKnight>())
+        {
+            Assert.True(knight.IsCurrentState("Fight", layer: 1));
+        }
+        Assert.True(Game.Find("gate").GetComponent<StandardToggleObject>().IsOff());
+        Assert.Equal("raGate_photo_tutorial", InstructionsTerm);
+
+        var received = MailService.Received.Count;
+        SendPhoto("Alice", "alice@example.org");
+        var mail = MailService.Received[received];
+        Assert.Equal("alice@example.org", mail.Mail);
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, mail.Png[..4]);
+        Assert.Equal(0, MailsStackUtils.GetMailsCount());
+    }
+
+    [Fact]
+    public void MailWaitsWhileTheServiceIsDown_AndTheMenuSendsIt()
+    {
+        Play.Start();
+        Play.OpenSpot<RAGateActivity>();
+        MailService.Stop();
+        SendPhoto("Bob", "bob@example.org");
+        Assert.Equal(1, MailsStackUtils.GetMailsCount());
+
+        Game.Click("buttonMenu");
+        Assert.Equal("1", Stage.Get<TextMeshProUGUI>(Play.Ui<UIMenu>(), "textMailCount").text);
+
+        MailService.Start();
+        var received = MailService.Received.Count;
+        Game.Click("btSendingMail");
+        Wait(() => MailService.Received.Count > received);
+        Assert.Equal("bob@example.org", MailService.Received[received].Mail);
+        Wait(() => Game.Find("btSendingMail") == null);
+        Assert.Equal(0, MailsStackUtils.GetMailsCount());
+    }
+}

@@ -23,8 +23,8 @@ public class MiniGameTests
     {
         Play.Start();
         Play.OpenSpot<MCQActivity>();
-        Assert.False(Play.Ui<UIInstructions>().IsOn(true));
         Play.Until(() => Game.Find("mcq_q1_a1") != null);
+        Assert.False(Play.Ui<UIInstructions>().IsOn(true));
 
         Game.Click("mcq_q1_a1");
         Game.Click("buttonValidate");
@@ -48,11 +48,11 @@ public class MiniGameTests
     {
         Play.Start();
         Play.OpenSpot<PuzzleActivity>();
+        Game.Frames(1);
         var instructions = Play.Ui<UIInstructions>();
-        Assert.True(instructions.IsOn(true));
+        Assert.True(instructions.IsOn());
         Assert.Equal("puzzle_tutorial", Term(instructions, "textInstruction"));
         Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
-        Game.Frames(1);
 
         var piece = Game.Find("piece1");
         var tray = piece.transform.parent;
@@ -79,8 +79,9 @@ public class MiniGameTests
     {
         Play.Start();
         Play.OpenSpot<MarketGameActivity>();
-        Assert.Equal("marketGame_tutorial", Term(Play.Ui<UIInstructions>(), "textInstruction"));
         Game.Frames(1);
+        Assert.True(Play.Ui<UIInstructions>().IsOn());
+        Assert.Equal("marketGame_tutorial", Term(Play.Ui<UIInstructions>(), "textInstruction"));
 
         var apple = Game.Find("apple");
         var shelf = apple.transform.position;

@@ -119,11 +119,12 @@ public static class Stage
         throw new MissingFieldException(target.GetType().Name, field);
     }
 
+    // A placeholder is a UI object, on a RectTransform.
     static Transform Child(Component parent, string name)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
-        return go.transform;
+        return go.AddComponent<RectTransform>();
     }
 
     // A button that calls what the scene's OnClick would call.

@@ -20,7 +20,7 @@ namespace GeographicLib
 
         private readonly double a, f;
 
-        public Geodesic(double a, double f) { this.a = a; this.f = f; }
+        private Geodesic(double a, double f) { this.a = a; this.f = f; }
 
         public GeodesicData Inverse(double lat1, double lon1, double lat2, double lon2, int outmask = ~0)
         {

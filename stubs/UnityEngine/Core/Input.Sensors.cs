@@ -29,7 +29,7 @@ namespace UnityEngine
         public Vector3 rawVector { get; set; }
     }
 
-    public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+    public enum LocationServiceStatus { Stopped, Running, Failed }
 
     public partial struct LocationInfo
     {

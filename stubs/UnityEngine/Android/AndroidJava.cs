@@ -6,7 +6,7 @@ namespace UnityEngine
     public partial class AndroidJavaObject : IDisposable
     {
         protected AndroidJavaObject() { }
-        public T Call<T>(string methodName, params object[] args) { return Answer<T>(); }
+        public T Call<T>(string methodName, params object[] args) { return Answers.TryGetValue(methodName, out var a) ? (T)a : Answer<T>(); }
         public void Call(string methodName, params object[] args) { }
         public T Get<T>(string fieldName) { return Answer<T>(); }
         public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }

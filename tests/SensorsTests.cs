@@ -14,9 +14,6 @@ public class SensorsTests : IDisposable
     public SensorsTests()
     {
         FrameLoop.Reset();
-        // Sensor streams are static and shared: one left subscribed by an earlier test only ticks again
-        // once something registers on the frame loop, which brings UniRx's dispatcher back.
-        UniRx.Observable.EveryUpdate().Subscribe().Dispose();
     }
 
     public void Dispose()

@@ -15,13 +15,21 @@ namespace UniRx
         internal static IDisposable OnUpdate(Action action) => Register(updates, action);
         internal static IDisposable OnPause(Action<bool> action) => Register(pauses, action);
 
+        // After a FrameLoop.Reset destroyed the dispatcher, the next frame brings it back for the registrations left.
+        static MainThreadDispatcher() { FrameLoop.FrameStarting += () => { if (instance == null && (updates.Count > 0 || pauses.Count > 0)) Create(); }; }
+
+        static void Create()
+        {
+            var go = new GameObject("UniRx.MainThreadDispatcher");
+            DontDestroyOnLoad(go);
+            instance = go.AddComponent<MainThreadDispatcher>();
+        }
+
         static IDisposable Register<T>(List<T> list, T action)
         {
             if (instance == null)
             {
-                var go = new GameObject("UniRx.MainThreadDispatcher");
-                DontDestroyOnLoad(go);
-                instance = go.AddComponent<MainThreadDispatcher>();
+                Create();
             }
             list.Add(action);
             return System.Reactive.Disposables.Disposable.Create(() => list.Remove(action));

@@ -28,9 +28,13 @@ namespace UnityEngine
 
         static void Safe(Action a, Object ctx) { try { a(); } catch (Exception e) { Debug.LogException(e, ctx); } }
 
+        // Raised at the start of each frame; kept across Reset (for hidden runners that must outlive a restart).
+        internal static event Action FrameStarting;
+
         public static void Step()
         {
             inStep = true;
+            FrameStarting?.Invoke();
             foreach (var op in pendingOps.Where(o => o.frame <= FrameCount).ToList()) { pendingOps.Remove(op); Safe(op.action, null); }
             Screen.DispatchDimensionsChange();
             foreach (var a in Animator.all.ToList()) if (a.isActiveAndEnabled) a.ApplyTriggers();

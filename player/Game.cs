@@ -63,17 +63,27 @@ public static class Game
         }
     }
 
-    // The active object of that name in the loaded scenes, the last one built first.
+    // The active object of that name in the loaded scenes, the last one built first; "NAME#N" is the N-th of
+    // that name (the clones of one prefab share their name).
     public static GameObject Find(string name)
     {
+        var hash = name.LastIndexOf('#');
+        var skip = 0;
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out var n))
+        {
+            skip = n - 1;
+            name = name.Substring(0, hash);
+        }
         for (var i = SceneManager.sceneCount - 1; i >= 0; i--)
         {
             foreach (var root in SceneManager.GetSceneAt(i).GetRootGameObjects())
             {
-                var found = root.GetComponentsInChildren<Transform>(false).FirstOrDefault(t => t.name == name);
-                if (found != null)
+                foreach (var found in root.GetComponentsInChildren<Transform>(false).Where(t => t.name == name))
                 {
-                    return found.gameObject;
+                    if (skip-- == 0)
+                    {
+                        return found.gameObject;
+                    }
                 }
             }
         }

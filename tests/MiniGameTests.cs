@@ -4,11 +4,8 @@ using Telletia.Unity.Common;
 using UnityEngine;
 using Xunit;
 
-public class MiniGameTests : System.IDisposable
+public class MiniGameTests
 {
-    // A game left running keeps its landscape screen, which the engine's reset does not undo.
-    public void Dispose() => Screen.orientation = ScreenOrientation.Portrait;
-
     static string Term(Component ui, string field) => Stage.Get<Localize>(ui, field).Term;
 
     static bool StaysAt(GameObject go, Vector3 position) => Vector3.Distance(go.transform.position, position) < 0.01f;

@@ -108,17 +108,21 @@ public static class Game
         }
     }
 
-    // Begin-drag at the object's position, drag to the screen point, end-drag there.
+    // Begin-drag at the object's position, drag to the screen point, end-drag there; a Lean Touch finger goes
+    // down, moves and goes up along the same path.
     public static void Drag(string name, float x, float y)
     {
         var go = Require(name);
         var start = (Vector2)go.transform.position;
+        var finger = Lean.Touch.LeanTouch.Down(start);
         var data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start };
         foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
         data.delta = new Vector2(x, y) - start;
         data.position = new Vector2(x, y);
+        Lean.Touch.LeanTouch.Move(finger, data.position);
         foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
         foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+        Lean.Touch.LeanTouch.Up(finger);
     }
 
     // One typed command; false when it is quit.

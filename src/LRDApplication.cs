@@ -36,7 +36,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         {
             new LanguageActivity(),
             new SaveActivity(),
-            new IntroActivity()
+            new IntroActivity(),
+            new ChurchActivity(),
+            new CastleActivity()
         };
         return lrdActivities;
     }

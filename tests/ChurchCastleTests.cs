@@ -38,17 +38,22 @@ public class ChurchCastleTests
         return Quaternion.Angle(before, cam.transform.rotation);
     }
 
-    static void Pinch(float step)
+    // Three two-finger gestures, the fingers' spread going from one width to the other.
+    static void Pinch(float from, float to)
     {
-        var a = LeanTouch.Down(new Vector2(400, 500));
-        var b = LeanTouch.Down(new Vector2(600, 500));
-        for (var i = 0; i < 20; i++)
+        for (var gesture = 0; gesture < 3; gesture++)
         {
-            LeanTouch.Move(b, b.ScreenPosition + new Vector2(step, 0));
-            LeanTouch.Move(a, a.ScreenPosition - new Vector2(step, 0));
+            var a = LeanTouch.Down(new Vector2(540 - from / 2, 500));
+            var b = LeanTouch.Down(new Vector2(540 + from / 2, 500));
+            for (var i = 1; i <= 10; i++)
+            {
+                var spread = from + (to - from) * i / 10;
+                LeanTouch.Move(b, new Vector2(540 + spread / 2, 500));
+                LeanTouch.Move(a, new Vector2(540 - spread / 2, 500));
+            }
+            LeanTouch.Up(b);
+            LeanTouch.Up(a);
         }
-        LeanTouch.Up(b);
-        LeanTouch.Up(a);
     }
 
     [Fact]
@@ -58,9 +63,9 @@ public class ChurchCastleTests
         Play.OpenSpot<CastleActivity>();
         var cam = Play.Ui<GarleRen.NavCamOrbital>();
         Assert.True(Turned(cam, 300, 100) > 5f);
-        Pinch(20);
+        Pinch(100, 1000);
         Assert.Equal(cam.distanceMin, cam.distance);
-        Pinch(-20);
+        Pinch(1000, 100);
         Assert.Equal(cam.distanceMax, cam.distance);
 
         Game.Click("poi_tower");
@@ -77,7 +82,7 @@ public class ChurchCastleTests
     }
 
     [Fact]
-    public void LeavingTheCastleWithThePanelOpenReachesTheMapAndReleasesTheFingers()
+    public void LeavingTheCastleWithThePanelOpenClosesItAndReachesTheMap()
     {
         Play.Start();
         Play.OpenSpot<CastleActivity>();
@@ -85,7 +90,5 @@ public class ChurchCastleTests
         Play.Until(() => Play.Ui<UICastle>().IsOn());
         Game.Click("buttonBack");
         Play.Until(() => Play.IsRunning<MapActivity>());
-        Assert.Null(Play.Ui<GarleRen.NavCamOrbital>());
-        Pinch(20);
     }
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class CharacterController : Component
+    public partial class CharacterController : Collider
     {
         public Vector3 center;
         public float radius, height;

@@ -44,6 +44,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
             new SaveActivity(),
             new IntroActivity(),
             new MapActivity(),
+            new MCQActivity(),
+            new PuzzleActivity(),
+            new MarketGameActivity(),
             new ChurchActivity(),
             new CastleActivity()
         };

@@ -13,11 +13,10 @@ public static class ChurchCastleScenes
     {
         return Stage.Build<UIInstructions>(UIReferencedObjectIds.UI_8, ui =>
         {
-            ui.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { Triggers =
+            ui.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
             {
-                ["triggerOpen"] = (2, "stateOpened"), ["triggerClose"] = (2, "stateClosed"),
-                ["triggerOn"] = (0, "stateOn"), ["triggerOff"] = (0, "stateOff")
-            } };
+                Triggers = { ["triggerOpen"] = (2, "stateOpened"), ["triggerClose"] = (2, "stateClosed") }
+            };
             Stage.Add<Text>(Stage.Get<I2.Loc.Localize>(ui, "textInstruction").gameObject);
         });
     }

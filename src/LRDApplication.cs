@@ -46,7 +46,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
             new MapActivity(),
             new MCQActivity(),
             new PuzzleActivity(),
-            new MarketGameActivity()
+            new MarketGameActivity(),
+            new ChurchActivity(),
+            new CastleActivity()
         };
         return lrdActivities;
     }

@@ -52,9 +52,9 @@ public class CardboardCamera : StandardToggleObject
         stateGyro = new Navigation360CameraState(
             "TouchGyroCamera:Gyro",
             mode: Navigation360CameraMode.GYRO,
-            begin: StateGyroBegin,
-            run: StateGyroUpdate,
-            end: StateGyroEnd
+            Begin: StateGyroBegin,
+            Update: StateGyroUpdate,
+            End: StateGyroEnd
         );
 
         rotationSensor = BestSensors.Rotation;

@@ -1,3 +1,4 @@
+using System;
 using DradaTia;
 using Telletia.Unity.Common;
 using Lean.Touch;

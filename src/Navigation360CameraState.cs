@@ -3,15 +3,6 @@ using Telletia.Unity.Common;
 using UnityEngine;
 
 /// <summary>
-/// Camera state mode
-/// </summary>
-public enum Navigation360CameraMode
-{
-    GYRO,
-    TOUCH
-}
-
-/// <summary>
 /// State for Navigation360Camera
 /// </summary>
 public class Navigation360CameraState : State

@@ -43,7 +43,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
             new LanguageActivity(),
             new SaveActivity(),
             new IntroActivity(),
-            new MapActivity()
+            new MapActivity(),
+            new Navigation360Activity(),
+            new BonusActivity(this)
         };
         return lrdActivities;
     }
@@ -77,6 +79,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
                 {
                     GoToNextActivity();
                 }
+                break;
+            case ActivityResultCode.GOTO_BONUS:
+                GoToActivity(lrdActivities.FindIndex(activity => activity is BonusActivity));
                 break;
             case ActivityResultCode.GOTO_MAP:
                 GoToHomeActivity();

@@ -15,7 +15,7 @@ public class Navigation360BonusTests : IDisposable
     // A new device: the sensors are chosen again at their first use.
     static void Device(bool gyro)
     {
-        Application.isMobilePlatform = SystemInfo.supportsGyroscope = SystemInfo.supportsLocationService = gyro;
+        Application.isMobilePlatform = SystemInfo.supportsGyroscope = gyro;
         foreach (var field in typeof(BestSensors).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
         {
             field.SetValue(null, null);
@@ -69,7 +69,7 @@ public class Navigation360BonusTests : IDisposable
         Assert.Equal(Navigation360CameraMode.TOUCH, camera.GetMode());
 
         Game.Click("buttonBack");
-        Play.Until(() => Play.IsRunning<MapActivity>());
+        Play.Until(() => Play.Current is MapActivity);
         Assert.All(box.Maps, map => Assert.Null(MapTexture(map)));
         Assert.NotSame(textures[0], Resources.Load<Texture>("Navigation360_1_front"));
         Assert.False(audio.isPlaying);
@@ -121,7 +121,7 @@ public class Navigation360BonusTests : IDisposable
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 
         Game.Click("buttonCardboardNext");
-        Play.Until(() => !(Play.Current is BonusActivity));
+        Play.Until(() => Play.IsRunning<ILRDActivity>() && !(Play.Current is BonusActivity));
         Assert.False(video.isPlaying);
         Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
     }

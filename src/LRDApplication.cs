@@ -45,6 +45,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
             new IntroActivity(),
             new MapActivity(),
             new Navigation360Activity(),
+            new MCQActivity(),
+            new PuzzleActivity(),
+            new MarketGameActivity(),
             new BonusActivity(this)
         };
         return lrdActivities;

@@ -44,11 +44,13 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
             new SaveActivity(),
             new IntroActivity(),
             new MapActivity(),
+            new Navigation360Activity(),
             new MCQActivity(),
             new PuzzleActivity(),
             new MarketGameActivity(),
             new ChurchActivity(),
-            new CastleActivity()
+            new CastleActivity(),
+            new BonusActivity(this)
         };
         return lrdActivities;
     }
@@ -66,7 +68,6 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         uiMenu.LanguageWanted += OnLanguageWanted;
         uiMenu.SpotWanted += OnSpotWanted;
         uiMenu.SetSpots(settings.Spots);
-        ShowMenu(true);
     }
 
     protected override void OnActivityResult(ActivityResultCode result)
@@ -82,6 +83,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
                 {
                     GoToNextActivity();
                 }
+                break;
+            case ActivityResultCode.GOTO_BONUS:
+                GoToActivity(lrdActivities.FindIndex(activity => activity is BonusActivity));
                 break;
             case ActivityResultCode.GOTO_MAP:
                 GoToHomeActivity();
@@ -117,6 +121,7 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     protected override void StateActivityBegin(object param)
     {
+        ShowMenu(true);
         ShowBack(lrdActivities[currentActivityIndex].HasBack());
         base.StateActivityBegin(param);
     }

@@ -42,8 +42,7 @@ public class MapTests
         {
             Assert.False(LRDApplication.IsAllDruidUnlocked());
             Play.Ui<UIMap>().GoToSpot(spot.Id);
-            Play.Until(() => !Play.IsRunning<MapActivity>() && Play.Current is not MapActivity);
-            Game.Frames(5);
+            Play.Until(() => Play.Current is not MapActivity && Play.IsRunning<ILRDActivity>());
             menu.GoToMap();
             Play.Until(() => Play.IsRunning<MapActivity>());
             Assert.True(LRDApplication.IsDruidUnlocked(spot.Id));

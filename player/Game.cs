@@ -49,6 +49,7 @@ public static class Game
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene loaded: " + scene.name);
         SceneManager.sceneUnloaded += scene => Console.WriteLine("scene unloaded: " + scene.name);
         ContentServer.Use(ContentServer.Folder);
+        Device.Setup();
         Application = ApplicationScene.Build();
         Frames(1);
         return Application;
@@ -62,17 +63,27 @@ public static class Game
         }
     }
 
-    // The active object of that name in the loaded scenes, the last one built first.
+    // The active object of that name in the loaded scenes, the last one built first; "NAME#N" is the N-th of
+    // that name (the clones of one prefab share their name).
     public static GameObject Find(string name)
     {
+        var hash = name.LastIndexOf('#');
+        var skip = 0;
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out var n))
+        {
+            skip = n - 1;
+            name = name.Substring(0, hash);
+        }
         for (var i = SceneManager.sceneCount - 1; i >= 0; i--)
         {
             foreach (var root in SceneManager.GetSceneAt(i).GetRootGameObjects())
             {
-                var found = root.GetComponentsInChildren<Transform>(false).FirstOrDefault(t => t.name == name);
-                if (found != null)
+                foreach (var found in root.GetComponentsInChildren<Transform>(false).Where(t => t.name == name))
                 {
-                    return found.gameObject;
+                    if (skip-- == 0)
+                    {
+                        return found.gameObject;
+                    }
                 }
             }
         }
@@ -109,17 +120,21 @@ public static class Game
         }
     }
 
-    // Begin-drag at the object's position, drag to the screen point, end-drag there.
+    // Begin-drag at the object's position, drag to the screen point, end-drag there; a Lean Touch finger goes
+    // down, moves and goes up along the same path.
     public static void Drag(string name, float x, float y)
     {
         var go = Require(name);
         var start = (Vector2)go.transform.position;
+        var finger = Lean.Touch.LeanTouch.Down(start);
         var data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start };
         foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
         data.delta = new Vector2(x, y) - start;
         data.position = new Vector2(x, y);
+        Lean.Touch.LeanTouch.Move(finger, data.position);
         foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
         foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+        Lean.Touch.LeanTouch.Up(finger);
     }
 
     // One typed command; false when it is quit.

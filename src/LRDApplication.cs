@@ -51,11 +51,15 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
             new SaveActivity(),
             new IntroActivity(),
             new MapActivity(),
+            new Navigation360Activity(),
             new MCQActivity(),
             new PuzzleActivity(),
             new MarketGameActivity(),
+            new ChurchActivity(),
+            new CastleActivity(),
             new RACastleActivity(),
-            new RAGateActivity(mailController)
+            new RAGateActivity(mailController),
+            new BonusActivity(this)
         };
         return lrdActivities;
     }
@@ -75,7 +79,6 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         uiMenu.SendingMailWanted += OnSendingMailWanted;
         mailController.SendingEnd += error => uiMenu.UpdateSendingMail();
         uiMenu.SetSpots(settings.Spots);
-        ShowMenu(true);
     }
 
     protected override void OnActivityResult(ActivityResultCode result)
@@ -91,6 +94,9 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
                 {
                     GoToNextActivity();
                 }
+                break;
+            case ActivityResultCode.GOTO_BONUS:
+                GoToActivity(lrdActivities.FindIndex(activity => activity is BonusActivity));
                 break;
             case ActivityResultCode.GOTO_MAP:
                 GoToHomeActivity();
@@ -126,6 +132,7 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     protected override void StateActivityBegin(object param)
     {
+        ShowMenu(true);
         ShowBack(lrdActivities[currentActivityIndex].HasBack());
         base.StateActivityBegin(param);
     }

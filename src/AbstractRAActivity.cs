@@ -18,7 +18,7 @@ public abstract class AbstractRAActivity<T> : AbstractUserInterfaceActivity<T>, 
 
     protected IUserInterfaceInstructions uiInstructions;
 
-    // Le referentiel des capteurs (REF_1) que la calibration tourne autour de la verticale :
+    // Le referentiel des capteurs (REF_2) que la calibration tourne autour de la verticale :
     private Transform referentiel;
     private Quaternion referentielRotation;
 
@@ -65,7 +65,7 @@ public abstract class AbstractRAActivity<T> : AbstractUserInterfaceActivity<T>, 
         base.OnScenesLoaded();
 
         uiInstructions = GetInterface<IUserInterfaceInstructions>(UIReferencedObjectIds.UI_8);
-        referentiel = GetObject(UIReferencedObjectIds.REF_1).transform;
+        referentiel = GetObject(UIReferencedObjectIds.REF_2).transform;
         referentielRotation = referentiel.rotation;
     }
 

@@ -53,10 +53,11 @@ namespace Telletia.Unity.Utils
                 form.AddField("image", mail.ImageBase64Png);
 
                 var www = new WWW(serviceUrl, form);
-                while (!www.isDone)
+                do
                 {
                     yield return null;
                 }
+                while (!www.isDone);
 
                 if (!string.IsNullOrEmpty(www.error))
                 {

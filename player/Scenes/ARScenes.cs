@@ -1,5 +1,6 @@
-// Scene stand-ins for the AR activities: the models (sensor referential, AR camera, knights and gate) and the
-// camera-view screens (video container, calibration slider and toggle, instructions, photo form).
+// Scene stand-ins for the AR activities: the gate's model (knights and gate; the castle's is the Castle's) and the
+// camera-view screens (sensor referential and AR camera, video container, calibration slider and toggle,
+// instructions, photo form).
 using Telletia.Unity.Activity;
 using Telletia.Unity.Common;
 using Telletia.Unity.UI;
@@ -9,16 +10,10 @@ using UnityEngine.UI;
 
 public static class ARScenes
 {
-    [SceneBuilder("CastleModel")]
-    static void CastleModel()
-    {
-        Model("castleModel");
-    }
-
     [SceneBuilder("GateModel")]
     static void GateModel()
     {
-        Model("gateModel");
+        new GameObject("gateModel");
         Stage.Build<RAGateKnightController>(UIReferencedObjectIds.REF_4, controller =>
         {
             var knights = new RAGateKnight[2];
@@ -41,7 +36,7 @@ public static class ARScenes
     static void RACastle()
     {
         Screen<UIRACastle>();
-        Instructions();
+        ChurchCastleScenes.Instructions();
     }
 
     [SceneBuilder("RAGateActivity")]
@@ -52,7 +47,7 @@ public static class ARScenes
             Stage.Get<ToggleButton>(ui, "animationButton").Click += ui.PlayAnimation;
             Stage.Button(ui.transform, "buttonScreenshot", ui.Screenshot);
         });
-        Instructions();
+        ChurchCastleScenes.Instructions();
         Stage.Build<CaptureAndSave>(UIReferencedObjectIds.REF_9);
         Stage.Build<UIRAGateScreenshot>(UIReferencedObjectIds.UI_1, ui =>
         {
@@ -68,27 +63,21 @@ public static class ARScenes
         });
     }
 
-    // The sensors' referential, the model apart from it, and the AR camera that SensorsAR turns.
-    static void Model(string model)
+    // The sensors' referential and the AR camera that SensorsAR turns in it, then the camera view.
+    static void Screen<T>(System.Action<T> setup = null) where T : UIRAActivity
     {
         var referentiel = new GameObject("referentiel");
-        referentiel.AddComponent<UIReferencedObject>().Id = UIReferencedObjectIds.REF_1;
-        new GameObject(model);
+        referentiel.AddComponent<UIReferencedObject>().Id = UIReferencedObjectIds.REF_2;
         var camera = new GameObject("ARCamera");
         camera.SetActive(false);
         camera.AddComponent<Camera>();
         camera.AddComponent<SensorsAR>().referentiel = referentiel.transform;
         camera.SetActive(true);
-    }
-
-    static void Screen<T>(System.Action<T> setup = null) where T : UIRAActivity
-    {
         Stage.Build<T>(UIReferencedObjectIds.UI_ACTIVITY, ui =>
         {
             ui.gameObject.AddComponent<Canvas>();
             Stage.Add<RectTransform>(ui.gameObject);
             var container = Stage.Get<RawImage>(ui, "webCamTextureContainer");
-            Stage.Add<RectTransform>(container.gameObject);
             Stage.Set(ui, "videoStreamObserver", Stage.Add<UiRawImageObserverMB>(container.gameObject));
             Stage.Set(ui, "objectsOnInCalibration", new[] { Panel(ui, "calibrationPanel") });
             Stage.Set(ui, "objectsOffInCalibration", new[] { Panel(ui, "arPanel") });
@@ -103,13 +92,5 @@ public static class ARScenes
         go.transform.SetParent(parent.transform, false);
         Stage.Add<StandardToggleObject>(go);
         return go;
-    }
-
-    static void Instructions()
-    {
-        Stage.Build<UIInstructions>(UIReferencedObjectIds.UI_8, ui => ui.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
-        {
-            Triggers = { ["triggerOpen"] = (2, "stateOpened"), ["triggerClose"] = (2, "stateClosed") }
-        });
     }
 }

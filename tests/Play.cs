@@ -51,13 +51,14 @@ public static class Play
         return Current is T && Game.Application.GetState() == running;
     }
 
-    // Boots and goes through the first screens (English, continue) to the Map.
+    // Boots and goes through the first screens (English, a new game) to the Map.
     public static LRDApplication Start()
     {
         Game.Boot();
         Until(() => IsRunning<LanguageActivity>(), 3000);
         Game.Click("English");
         Until(() => IsRunning<SaveActivity>());
+        Game.Click("toggleNew");
         Game.Click("buttonNext");
         Until(() => IsRunning<IntroActivity>());
         Game.Click("buttonNext");

@@ -13,7 +13,7 @@ public static class Languages
         source.AddLanguage("French", "fr");
         source.AddLanguage("English", "en");
         source.AddLanguage("Breton", "br");
-        source.AddTerm("uiMap_druid_count", "{0} druides sur {1}", "{0} druids of {1}", "{0} drouiz war {1}");
+        source.AddTerm("uiMap_druid_count", "#count# druides sur #total#", "#count# druids of #total#", "#count# drouiz war #total#");
         source.AddTerm("church_tutorial", "Écoutez l'histoire de l'église.", "Listen to the story of the church.", "Selaouit istor an iliz.");
         source.AddTerm("castle_tutorial", "Tournez autour du château et touchez ses points.", "Turn around the castle and touch its points.", "Treiit en-dro d'ar c'hastell ha stokit e boentoù.");
         source.AddTerm("common_confirm", "Valider", "Confirm", "Kadarnaat");

@@ -19,7 +19,7 @@ namespace UnityEngine
     }
 
     // SetTrigger takes effect at the start of the next FrameLoop.Step (before Start/Update of behaviours),
-    // while the Animator is active and enabled; there are no transitions (IsInTransition is always false).
+    // while the Animator is active and enabled; until then the layer is in transition to the trigger's state.
     // Disabling the Animator (or its object) returns every layer to "stateOff" and drops pending triggers, as Unity does.
     public partial class Animator : Behaviour
     {
@@ -40,17 +40,19 @@ namespace UnityEngine
         public void ResetTrigger(string name) { triggers.RemoveAll(t => t == name); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = states.TryGetValue(layerIndex, out var s) ? s : DefaultState }; }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
-        public bool IsInTransition(int layerIndex) { return false; }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = triggers.Select(Target).LastOrDefault(to => to?.layer == layerIndex)?.state }; }
+        public bool IsInTransition(int layerIndex) { return triggers.Any(t => Target(t)?.layer == layerIndex); }
         public void Rebind() { states.Clear(); triggers.Clear(); }
+
+        (int layer, string state)? Target(string t)
+        {
+            if (controller != null && controller.Triggers.TryGetValue(t, out var to)) return to;
+            return t.StartsWith("trigger") ? (0, "state" + t.Substring(7)) : null;
+        }
 
         internal void ApplyTriggers()
         {
-            foreach (var t in triggers.ToList())
-            {
-                if (controller != null && controller.Triggers.TryGetValue(t, out var to)) states[to.layer] = to.state;
-                else if (t.StartsWith("trigger")) states[0] = "state" + t.Substring(7);
-            }
+            foreach (var to in triggers.Select(Target).Where(to => to != null).ToList()) states[to.Value.layer] = to.Value.state;
             triggers.Clear();
         }
 

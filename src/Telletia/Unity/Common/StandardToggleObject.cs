@@ -10,10 +10,6 @@ namespace Telletia.Unity.Common
         private const string StateOn = "stateOn";
         private const string StateOff = "stateOff";
 
-        // Etat vise par le dernier On/Off, encore en attente pendant la frame du trigger :
-        private string wantedState;
-        private int wantedFrame = -1;
-
         public event Action TurningOn;
         public event Action TurningOff;
 
@@ -21,14 +17,12 @@ namespace Telletia.Unity.Common
         public virtual void On()
         {
             SetTrigger(TriggerOn);
-            SetWantedState(StateOn);
             OnTurningOn();
         }
 
         public virtual void Off()
         {
             SetTrigger(TriggerOff);
-            SetWantedState(StateOff);
             OnTurningOff();
         }
 
@@ -39,30 +33,14 @@ namespace Telletia.Unity.Common
 
         public virtual bool IsOn(bool bIncludeInTransistion = false)
         {
-            return IsToggleState(StateOn, bIncludeInTransistion);
+            return IsCurrentState(StateOn, bIncludeInTransistion);
         }
 
         public virtual bool IsOff(bool bIncludeInTransistion = false)
         {
-            return IsToggleState(StateOff, bIncludeInTransistion);
+            return IsCurrentState(StateOff, bIncludeInTransistion);
         }
         #endregion IMecanimedToggleObject
-
-        private void SetWantedState(string state)
-        {
-            wantedState = state;
-            wantedFrame = Time.frameCount;
-        }
-
-        private bool IsToggleState(string state, bool bIncludeInTransistion)
-        {
-            if (bIncludeInTransistion && wantedFrame == Time.frameCount)
-            {
-                return wantedState == state;
-            }
-
-            return IsCurrentState(state, bIncludeInTransistion, 0);
-        }
 
         #region Handlers
         protected virtual void OnTurningOn()

@@ -1,6 +1,5 @@
 // Asset stand-ins: the Church's clip per language (silent) and the Castle's dictionary, a language source
 // prefab with each POI's name and description.
-using I2.Loc;
 using UnityEngine;
 
 public static class ChurchCastleAssets
@@ -20,10 +19,7 @@ public static class ChurchCastleAssets
     static Object CastleSettings()
     {
         var settings = ScriptableObject.CreateInstance<CastleSettings>();
-        var source = Stage.Prefab("CastleDictionary").gameObject.AddComponent<LanguageSource>();
-        source.AddLanguage("French", "fr");
-        source.AddLanguage("English", "en");
-        source.AddLanguage("Breton", "br");
+        var source = Languages.Source(Stage.Prefab("CastleDictionary").gameObject);
         foreach (var (key, fr, en, br) in new[] { ("tower", "La tour", "The tower", "An tour"), ("keep", "Le donjon", "The keep", "An dour-kreñv"), ("chapel", "La chapelle", "The chapel", "Ar chapel") })
         {
             source.AddTerm("castle_" + key + "_name", fr, en, br);

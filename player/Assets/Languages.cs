@@ -9,10 +9,7 @@ public static class Languages
     {
         var go = new GameObject("I2Languages");
         go.transform.SetParent(parent, false);
-        var source = go.AddComponent<LanguageSource>();
-        source.AddLanguage("French", "fr");
-        source.AddLanguage("English", "en");
-        source.AddLanguage("Breton", "br");
+        var source = Source(go);
         source.AddTerm("uiMap_druid_count", "#count# druides sur #total#", "#count# druids of #total#", "#count# drouiz war #total#");
         source.AddTerm("church_tutorial", "Écoutez l'histoire de l'église.", "Listen to the story of the church.", "Selaouit istor an iliz.");
         source.AddTerm("castle_tutorial", "Tournez autour du château et touchez ses points.", "Turn around the castle and touch its points.", "Treiit en-dro d'ar c'hastell ha stokit e boentoù.");
@@ -27,6 +24,16 @@ public static class Languages
         source.AddTerm("raCastle_tutorial", "Regarde autour de toi : le château revit.", "Look around you: the castle lives again.", "Sell tro-dro dit : adc'hoari a ra ar c'hastell.");
         source.AddTerm("raGate_tutorial", "Lance le combat des chevaliers devant la porte.", "Start the knights' fight at the gate.", "Loc'h emgann ar varc'hegerien dirak an nor.");
         source.AddTerm("raGate_photo_tutorial", "Prends une photo et reçois-la par mail.", "Take a photo and get it by mail.", "Tenn ur poltred ha resev anezhañ dre bostel.");
+        return source;
+    }
+
+    // A language source on the object, with the three languages; its terms are given in that order.
+    public static LanguageSource Source(GameObject go)
+    {
+        var source = go.AddComponent<LanguageSource>();
+        source.AddLanguage("French", "fr");
+        source.AddLanguage("English", "en");
+        source.AddLanguage("Breton", "br");
         return source;
     }
 }

@@ -1,7 +1,6 @@
 // Asset stand-ins for the mini-games: MCQSettings (two questions of two answers) and MarketGameSettings, each with
 // the dictionary (language source prefab) of its own terms.
 using System.Collections.Generic;
-using I2.Loc;
 using UnityEngine;
 
 public static class MiniGameAssets
@@ -9,10 +8,7 @@ public static class MiniGameAssets
     // Terms in French, English and Breton.
     static GameObject Dictionary(string name, params string[][] terms)
     {
-        var source = Stage.Add<LanguageSource>(Stage.Prefab(name).gameObject);
-        source.AddLanguage("French", "fr");
-        source.AddLanguage("English", "en");
-        source.AddLanguage("Breton", "br");
+        var source = Languages.Source(Stage.Prefab(name).gameObject);
         foreach (var term in terms)
         {
             source.AddTerm(term[0], term[1], term[2], term[3]);

@@ -1,7 +1,6 @@
 // Asset stand-ins for Navigation360: a cube-mapped spot (id 1) and a sphere-mapped one (id 9), two POIs each with
 // their terms in the spot's dictionary, a silent looping clip, and blank textures named as the sky maps ask.
 using System.Collections.Generic;
-using I2.Loc;
 using UnityEngine;
 
 public static class Navigation360Assets
@@ -26,10 +25,7 @@ public static class Navigation360Assets
         Stage.Set(settings, "audioClip", StartAssets.SilentClip(name));
         Stage.Set(settings, "pois", new List<Navigation360PoiSettings> { Poi("chapel", 0.1f, 0.2f), Poi("well", 0.6f, -0.1f) });
         var dictionary = Stage.Prefab(name + "_dictionary").gameObject;
-        var source = dictionary.AddComponent<LanguageSource>();
-        source.AddLanguage("French", "fr");
-        source.AddLanguage("English", "en");
-        source.AddLanguage("Breton", "br");
+        var source = Languages.Source(dictionary);
         source.AddTerm("navigation360_chapel_name", "La chapelle", "The chapel", "Ar chapel");
         source.AddTerm("navigation360_chapel_desc", "Une chapelle du XVe siècle.", "A 15th century chapel.", "Ur chapel eus ar XVvet kantved.");
         source.AddTerm("navigation360_well_name", "Le puits", "The well", "Ar puñs");

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public partial class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
     }

@@ -1,7 +1,6 @@
 // Scene stand-in helpers: objects built as a scene file would hold them, their serialized fields set as Unity's
 // loader sets them (before Awake), null references filled with blank placeholders named after the field.
 using System;
-using System.Linq;
 using System.Reflection;
 using Telletia.Unity.Activity;
 using UnityEngine;
@@ -33,7 +32,7 @@ public static class Stage
         return component;
     }
 
-    // AddComponent with the components its class requires added first, as the editor does.
+    // The object's component of that type, added when it has none (AddComponent adds what the class requires).
     public static T Add<T>(GameObject go) where T : Component
     {
         return (T)Add(go, typeof(T));
@@ -41,30 +40,26 @@ public static class Stage
 
     static Component Add(GameObject go, Type type)
     {
-        foreach (var required in type.GetCustomAttributes<RequireComponent>(true)
-                     .SelectMany(r => new[] { r.m_Type0, r.m_Type1, r.m_Type2 }).Where(t => t != null))
-        {
-            if (go.GetComponent(required) == null)
-            {
-                Add(go, required);
-            }
-        }
-        return go.GetComponent(type) as Component ?? go.AddComponent(type);
+        return go.GetComponent(type) ?? go.AddComponent(type);
     }
 
-    // Sets a serialized field, searching the class chain.
-    public static void Set(object target, string field, object value)
+    // A serialized field, searched along the class chain.
+    static FieldInfo Field(object target, string field)
     {
         for (var t = target.GetType(); t != null; t = t.BaseType)
         {
             var f = t.GetField(field, Instance | BindingFlags.DeclaredOnly);
             if (f != null)
             {
-                f.SetValue(target, value);
-                return;
+                return f;
             }
         }
         throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    public static void Set(object target, string field, object value)
+    {
+        Field(target, field).SetValue(target, value);
     }
 
     // Fills each null serialized GameObject/Component reference with a blank child object named after the field.
@@ -108,15 +103,7 @@ public static class Stage
 
     public static T Get<T>(object target, string field)
     {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, Instance | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return (T)f.GetValue(target);
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
+        return (T)Field(target, field).GetValue(target);
     }
 
     // A placeholder is a UI object, on a RectTransform.

@@ -66,7 +66,12 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     protected override int GetHomeActivityIndex()
     {
-        return lrdActivities.FindIndex(activity => activity is MapActivity);
+        return IndexOf<MapActivity>();
+    }
+
+    private int IndexOf<TActivity>() where TActivity : ILRDActivity
+    {
+        return lrdActivities.FindIndex(activity => activity is TActivity);
     }
 
     protected override void Initialize()
@@ -96,7 +101,7 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
                 }
                 break;
             case ActivityResultCode.GOTO_BONUS:
-                GoToActivity(lrdActivities.FindIndex(activity => activity is BonusActivity));
+                GoToActivity(IndexOf<BonusActivity>());
                 break;
             case ActivityResultCode.GOTO_MAP:
                 GoToHomeActivity();
@@ -175,7 +180,7 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     private void OnLanguageWanted()
     {
-        GoToActivity(lrdActivities.FindIndex(activity => activity is LanguageActivity));
+        GoToActivity(IndexOf<LanguageActivity>());
     }
 
     private void OnSpotWanted(int id)

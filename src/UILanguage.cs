@@ -17,10 +17,9 @@ public class UILanguage : AdaptiveUserInterface, IUserInterfaceLanguage {
     public void SetLanguages(string[] languages) {
         Reset();
         foreach (var language in languages) {
-            var strLanguage = language;
             var button = Instantiate(buttonPrefab, buttonsLayout, false);
-            button.name = strLanguage;
-            button.GetComponentInChildren<Button>().onClick.AddListener(() => SetLanguage(strLanguage));
+            button.name = language;
+            button.GetComponentInChildren<Button>().onClick.AddListener(() => SetLanguage(language));
         }
     }
 

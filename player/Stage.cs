@@ -3,6 +3,7 @@
 using System;
 using System.Reflection;
 using Telletia.Unity.Activity;
+using Telletia.Unity.Common;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -15,15 +16,22 @@ public static class Stage
     // the filled component before the object wakes.
     public static T Build<T>(UIReferencedObjectIds id, Action<T> setup = null, Transform parent = null) where T : Component
     {
-        var go = new GameObject(typeof(T).Name);
+        return Build<T, UIReferencedObject, UIReferencedObjectIds>(typeof(T).Name, id, setup, parent);
+    }
+
+    // The same for any kind of ReferencedObject, the object named as given; an id of NONE (-1) adds no reference.
+    public static T Build<T, TReference, TId>(string name, TId id, Action<T> setup = null, Transform parent = null)
+        where T : Component where TReference : ReferencedObject<TId> where TId : struct, Enum
+    {
+        var go = new GameObject(name);
         go.SetActive(false);
         if (parent != null)
         {
             go.transform.SetParent(parent, false);
         }
-        if (id != UIReferencedObjectIds.NONE)
+        if (Convert.ToInt32(id) != -1)
         {
-            go.AddComponent<UIReferencedObject>().Id = id;
+            go.AddComponent<TReference>().Id = id;
         }
         var component = Add<T>(go);
         Fill(component);

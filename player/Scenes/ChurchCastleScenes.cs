@@ -8,7 +8,8 @@ using UnityEngine.UI;
 
 public static class ChurchCastleScenes
 {
-    // The instructions panel at UI_8, opening and closing on its layer 2, its text shown.
+    // The instructions panel at UI_8, opening and closing on its layer 2, its text shown, buttonInstructions
+    // toggling it.
     public static UIInstructions Instructions()
     {
         return Stage.Build<UIInstructions>(UIReferencedObjectIds.UI_8, ui =>
@@ -18,6 +19,7 @@ public static class ChurchCastleScenes
                 Triggers = { ["triggerOpen"] = (2, "stateOpened"), ["triggerClose"] = (2, "stateClosed") }
             };
             Stage.Add<Text>(Stage.Get<I2.Loc.Localize>(ui, "textInstruction").gameObject);
+            Stage.Button(ui.transform, "buttonInstructions", ui.ToogleOpenClose);
         });
     }
 

@@ -49,14 +49,7 @@ public static class MiniGameScenes
 
     static void Overlays()
     {
-        Stage.Build<UIInstructions>(UIReferencedObjectIds.UI_8, ui =>
-        {
-            ui.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
-            {
-                Triggers = { ["triggerOpen"] = (2, "stateOpened"), ["triggerClose"] = (2, "stateClosed") }
-            };
-            Stage.Button(ui.transform, "buttonInstructions", ui.ToogleOpenClose);
-        });
+        ChurchCastleScenes.Instructions();
         Stage.Build<UICongratulations>(UIReferencedObjectIds.UI_9, ui => Stage.Button(ui.transform, "buttonNext", ui.Next));
     }
 

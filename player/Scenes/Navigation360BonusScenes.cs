@@ -16,14 +16,7 @@ public static class Navigation360BonusScenes
     // As Stage.Build, with the Navigation360 ReferencedObject id; the object is named after the id.
     static T Build<T>(Navigation360ReferencedObjectIds id, Action<T> setup = null) where T : Component
     {
-        var go = new GameObject(id.ToString());
-        go.SetActive(false);
-        go.AddComponent<Navigation360ReferencedObject>().Id = id;
-        var component = Stage.Add<T>(go);
-        Stage.Fill(component);
-        setup?.Invoke(component);
-        go.SetActive(true);
-        return component;
+        return Stage.Build<T, Navigation360ReferencedObject, Navigation360ReferencedObjectIds>(id.ToString(), id, setup);
     }
 
     static void Sky(Navigation360ReferencedObjectIds id, string[] textureNames)

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using CommonTestStates;
 using Telletia.Common;
 using Telletia.Common.States;
@@ -28,22 +27,10 @@ public class CommonTests
         FrameLoop.Reset();
     }
 
-    // Runs frames until the condition holds (network work completes in the background, hence the clock).
-    static void RunUntil(Func<bool> condition)
-    {
-        var deadline = DateTime.UtcNow.AddSeconds(20);
-        while (!condition())
-        {
-            Assert.True(DateTime.UtcNow < deadline, "timed out");
-            FrameLoop.Step();
-            Thread.Sleep(1);
-        }
-    }
-
     static void Run(TaskGroup group)
     {
         group.Start();
-        RunUntil(() => group.IsDone);
+        Play.UntilInTime(() => group.IsDone);
     }
 
     // A loopback HTTP server giving the same body (with an ETag) for every path.
@@ -84,7 +71,7 @@ public class CommonTests
         sequential.AddTasks(new Custom(() => order.Add("a")) { TotalProgress = 10 }, new Custom(() => order.Add("b")) { TotalProgress = 30 });
         var ratios = new List<float>();
         sequential.Start();
-        RunUntil(() => { ratios.Add(sequential.ProgressRatio); return sequential.IsDone; });
+        Play.UntilInTime(() => { ratios.Add(sequential.ProgressRatio); return sequential.IsDone; });
         Assert.Equal(new[] { "a", "b" }, order);
         Assert.Contains(0.25f, ratios);
         Assert.Equal(1f, sequential.ProgressRatio);
@@ -96,12 +83,12 @@ public class CommonTests
         parallel.AddTasks(new WaitForCondition(() => released) { TotalProgress = 10 },
             new Custom(() => { throw new InvalidOperationException("boom"); }) { TotalProgress = 10 });
         parallel.Start();
-        RunUntil(() => failures.Count > 0);
+        Play.UntilInTime(() => failures.Count > 0);
         for (int i = 0; i < 5; i++) FrameLoop.Step();
         Assert.False(parallel.IsDone);
         Assert.Equal(0.5f, parallel.ProgressRatio);
         released = true;
-        RunUntil(() => parallel.IsDone);
+        Play.UntilInTime(() => parallel.IsDone);
         Assert.Equal("boom", Assert.Single(failures).Message);
     }
 
@@ -188,7 +175,7 @@ public class CommonTests
         var missing = new Sequential("missing") { ExceptionAction = (task, exception) => failures.Add(exception) };
         missing.AddChainedTasks(new DownloadAndCreateBundle(root + "missing.bundle"), new CustomInput<AssetBundle>(b => { }));
         missing.Start();
-        RunUntil(() => failures.Count > 0);
+        Play.UntilInTime(() => failures.Count > 0);
         Assert.Contains("not stored in cache", failures.Single().Message);
 
         GameObject knight = null;
@@ -212,12 +199,12 @@ public class CommonTests
         var menu = new MenuState();
         root.Add(home);
         root.Add(menu);
-        RunUntil(() => LoggedState.Log.Contains("HomeState.Run"));
+        Play.UntilInTime(() => LoggedState.Log.Contains("HomeState.Run"));
         Assert.Equal(new[] { "HomeState.OnEntering", "HomeState.OnEntered", "HomeState.Run" }, LoggedState.Log);
 
         LoggedState.Log.Clear();
         root.ChangeState<MenuState>();
-        RunUntil(() => root.Current == menu);
+        Play.UntilInTime(() => root.Current == menu);
         Assert.Equal(new[] { "HomeState.OnExiting", "MenuState.OnEntering", "HomeState.OnExited", "MenuState.OnEntered", "MenuState.Run" }, LoggedState.Log);
         Assert.Equal("menu", menu.Settings.Title);
         Assert.Same(home.Journal, menu.Journal);
@@ -231,7 +218,7 @@ public class CommonTests
         changer.Parameters = new List<UIStateChanger.Parameter> { new UIStateChanger.Parameter("Floor", "3") };
         button.SetActive(true);
         button.GetComponent<Button>().onClick.Invoke();
-        RunUntil(() => root.Current == home);
+        Play.UntilInTime(() => root.Current == home);
         Assert.Equal(3, home.Floor);
     }
 
@@ -282,11 +269,11 @@ public class CommonTests
             child.AddComponent<Keeper>();
         });
         SceneManager.LoadSceneAsync("CommonSingletons", LoadSceneMode.Additive);
-        RunUntil(() => Game.Find("holder") != null);
+        Play.UntilInTime(() => Game.Find("holder") != null);
         var keeper = Keeper.Instance;
         Assert.Equal("keeper", keeper.name);
         SceneManager.UnloadSceneAsync("CommonSingletons");
-        RunUntil(() => Game.Find("holder") == null);
+        Play.UntilInTime(() => Game.Find("holder") == null);
         Assert.True(keeper != null);
         Assert.Same(keeper, Keeper.Instance);
     }

@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -17,18 +16,6 @@ public class DownloadTests
 
     static string Local(string file) { return Path.Combine(Application.persistentDataPath, "web", file); }
 
-    // Runs frames until the condition holds (the transfers run in the background, hence the clock).
-    static void Until(Func<bool> condition)
-    {
-        var deadline = DateTime.UtcNow.AddSeconds(20);
-        while (!condition())
-        {
-            Assert.True(DateTime.UtcNow < deadline, "timed out");
-            Game.Frames(1);
-            Thread.Sleep(1);
-        }
-    }
-
     static void BootClean()
     {
         if (Directory.Exists(Local(""))) Directory.Delete(Local(""), true);
@@ -40,15 +27,15 @@ public class DownloadTests
     public void StartDownloadsTheContentAndEveryListedFileThenGoesToLanguage()
     {
         BootClean();
-        Until(() => Game.Find("UIDownload") != null);
+        Play.UntilInTime(() => Game.Find("UIDownload") != null);
         var text = Stage.Get<TextMeshProUGUI>(Game.Find("UIDownload").GetComponent<UIDownload>(), "textProgress");
 
-        Until(() => LRDApplication.Data != null);
+        Play.UntilInTime(() => LRDApplication.Data != null);
         Assert.Equal("100%", text.text);
         Assert.Equal(new[] { 1, 2 }, LRDApplication.Data.Spots.Select(s => s.Id));
         Assert.All(Files, f => Assert.Equal(File.ReadAllBytes(Path.Combine(ContentServer.Folder, "files", f)), File.ReadAllBytes(Local(f))));
 
-        Until(() => Game.Find("UILanguage") != null);
+        Play.UntilInTime(() => Game.Find("UILanguage") != null);
         Assert.Null(Game.Find("UIDownload"));
     }
 
@@ -73,7 +60,7 @@ public class DownloadTests
         {
             BootClean();
             ContentServer.Use(server);
-            Until(() => log.ToString().Contains("Error: Download:"));
+            Play.UntilInTime(() => log.ToString().Contains("Error: Download:"));
             Assert.Contains("spot1_en.wav", log.ToString());
             Game.Frames(30);
             Assert.Null(LRDApplication.Data);
@@ -81,7 +68,7 @@ public class DownloadTests
 
             File.WriteAllBytes(missing, kept);
             Game.Click("buttonRetry");
-            Until(() => Game.Find("UILanguage") != null);
+            Play.UntilInTime(() => Game.Find("UILanguage") != null);
             Assert.Equal(kept, File.ReadAllBytes(Local("audio/spot1_en.wav")));
         }
         finally

@@ -24,6 +24,18 @@ public static class Play
         throw new Xunit.Sdk.XunitException("condition not reached in " + maxFrames + " frames");
     }
 
+    // Runs frames until the condition holds, for work that ends in real time (network, files): 20 s at most.
+    public static void UntilInTime(Func<bool> condition)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(20);
+        while (!condition())
+        {
+            Xunit.Assert.True(DateTime.UtcNow < deadline, "timed out");
+            Game.Frames(1);
+            System.Threading.Thread.Sleep(1);
+        }
+    }
+
     // The first component of that type in the loaded scenes.
     public static T Ui<T>() where T : Component
     {

@@ -43,11 +43,6 @@ public class SensorsTests : IDisposable
         return seen;
     }
 
-    static void Frames(int n)
-    {
-        for (int i = 0; i < n; i++) FrameLoop.Step();
-    }
-
     static void AssertNear(Quaternion expected, Quaternion actual, float degrees)
     {
         Assert.True(Quaternion.Angle(expected, actual) < degrees, "expected " + expected + " got " + actual);
@@ -90,15 +85,15 @@ public class SensorsTests : IDisposable
         var magnetic = Observe(new GravitoMagneticOrientationSensor());
         var heading = Observe(new GravitoHeadingOrientationSensor());
         var filtered = Observe(new ComplementaryFilterOrientationSensor());
-        Frames(4);
+        Game.Frames(4);
         AssertNear(east, magnetic.Last(), 0.1f);
         AssertNear(east, heading.Last(), 0.1f);
         AssertNear(east, filtered.Last(), 1f);
 
         // Once settled, the filter follows the gyroscope at once and the compass only slowly.
-        Frames(1000);
+        Game.Frames(1000);
         Input.gyro.attitude = Quaternion.Euler(0, 0, 30);
-        Frames(2);
+        Game.Frames(2);
         AssertNear(east, magnetic.Last(), 0.1f);
         AssertNear(east * Quaternion.Euler(0, 0, 30), filtered.Last(), 1f);
     }
@@ -116,19 +111,19 @@ public class SensorsTests : IDisposable
 
         var fixes = Observe(BestSensors.GPS);
         var positions = Observe(BestSensors.GPS.SetAltitude(0).ToPosition(origin));
-        Frames(1);
+        Game.Frames(1);
         Assert.Equal(LocationServiceStatus.Running, Input.location.status);
         Assert.Equal(new Location(eastLon, origin.Latitude, 12, 5), fixes.Last());
         AssertNear(new Vector3((float)((eastLon - origin.Longitude) * rad * n * Math.Cos(origin.Latitude * rad)), 0, 0), positions.Last(), 0.02f);
 
         Input.location.lastData = new LocationInfo { latitude = northLat, longitude = origin.Longitude };
-        Frames(1);
+        Game.Frames(1);
         AssertNear(new Vector3(0, 0, (float)((northLat - origin.Latitude) * rad * m)), positions.Last(), 0.02f);
 
         // A user who refused location gives no fixes.
         Input.location.isEnabledByUser = false;
         var refused = Observe(BestSensors.GPS);
-        Frames(3);
+        Game.Frames(3);
         Assert.Empty(refused);
     }
 
@@ -139,21 +134,21 @@ public class SensorsTests : IDisposable
         var gravity = Observe<Vector3>(new DradaTia.EditorDebug.GravitySensor());
         var heading = Observe<float>(new DradaTia.EditorDebug.HeadingSensor());
         var location = Observe(new DradaTia.EditorDebug.LocationSensor());
-        Frames(1);
+        Game.Frames(1);
         Assert.Equal(Location.TELLETIA.Latitude, location.Last().Latitude, 4);
         Assert.Equal(Location.TELLETIA.Longitude, location.Last().Longitude, 4);
 
         Func<string, Transform> hidden = name => UnityEngine.Object.FindObjectsOfType<Transform>().SingleOrDefault(t => t.name == name);
         hidden("DummyDebugSensor").rotation = Quaternion.Euler(30, 90, 0);
         hidden("DummyDebug_LocationSensor").localPosition = new Vector3(-1.6f, 20f, 48.2f);
-        Frames(1);
+        Game.Frames(1);
         AssertNear(Quaternion.Euler(30, 90, 0), orientation.Last(), 0.01f);
         AssertNear(new Vector3(0, -0.866f, 0.5f), gravity.Last(), 0.001f);
         Assert.Equal(90f, heading.Last(), 2);
         Assert.Equal(new Location(-1.6f, 48.2f, 20f, location.Last().Timestamp), location.Last());
 
         subscriptions.ForEach(s => s.Dispose());
-        Frames(1);
+        Game.Frames(1);
         Assert.Null(hidden("DummyDebugSensor"));
         Assert.Null(hidden("DummyDebug_LocationSensor"));
     }

@@ -19,11 +19,6 @@ public class VideoStreamTests
         AndroidJavaObject.Answers.Clear();
     }
 
-    static void Frames(int n)
-    {
-        for (int i = 0; i < n; i++) FrameLoop.Step();
-    }
-
     static Texture2D Frame(byte shade)
     {
         var t = new Texture2D(4, 2);
@@ -117,7 +112,7 @@ public class VideoStreamTests
         var delay = new DelayVideoStreamObservable(cam, ScaleMode.ScaleAndCrop, null, 3);
         var shown = new List<Texture>();
         delay.Subscribe(s => shown.Add(s.Texture));
-        Frames(2);
+        Game.Frames(2);
         Assert.Empty(shown);
 
         delay.OnNext(new StreamedImage(Frame(1)));
@@ -125,7 +120,7 @@ public class VideoStreamTests
         var targets = new List<RenderTexture>();
         for (int i = 0; i < 6; i++)
         {
-            Frames(1);
+            Game.Frames(1);
             targets.Add(cam.targetTexture);
         }
         Assert.Equal(3, targets.Distinct().Count());
@@ -146,7 +141,7 @@ public class VideoStreamTests
             triangles = new[] { 0, 1, 2, 2, 1, 3 },
         };
         go.AddComponent<ReverseNormals>();
-        Frames(1);
+        Game.Frames(1);
 
         Assert.All(filter.mesh.normals, n => Assert.True(n == -Vector3.forward));
         Assert.Equal(new[] { 1, 0, 2, 1, 2, 3 }, filter.mesh.triangles);
@@ -161,11 +156,11 @@ public class VideoStreamTests
         rect.position = new Vector3(10, 20, 5);
         var align = new GameObject("aligned").AddComponent<AlignWithRectTransform>();
         typeof(AlignWithRectTransform).GetField("reference", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(align, rect);
-        Frames(1);
+        Game.Frames(1);
         Assert.True(align.transform.position == new Vector3(10, 40, 5), align.transform.position.ToString());
 
         rect.position = new Vector3(-30, 0, 0);
-        Frames(1);
+        Game.Frames(1);
         Assert.True(align.transform.position == new Vector3(-30, 20, 0), align.transform.position.ToString());
     }
 
@@ -174,7 +169,7 @@ public class VideoStreamTests
     {
         var bench = new GameObject("bench").AddComponent<Benchmark03>();
         bench.NumberOfNPC = 5;
-        Frames(1);
+        Game.Frames(1);
         var texts = UnityEngine.Object.FindObjectsOfType<TextMeshPro>();
         Assert.Equal(5, texts.Length);
         Assert.All(texts, t => Assert.True(t.text == "@" && t.fontSize == 96 && t.alignment == TextAlignmentOptions.Center));
@@ -187,7 +182,7 @@ public class VideoStreamTests
         var text = go.AddComponent<TextMeshPro>();
         text.text = "Hi\nyou";
         go.AddComponent<VertexShakeB>();
-        Frames(1);
+        Game.Frames(1);
         var info = text.textInfo;
         Assert.Equal(2, info.lineCount);
         var mesh = info.meshInfo[0].mesh;
@@ -196,7 +191,7 @@ public class VideoStreamTests
         for (int i = 0; i < 4; i++)
         {
             seen.Add(mesh.vertices.ToArray());
-            Frames(4);
+            Game.Frames(4);
         }
         Assert.All(seen, v => Assert.NotEqual(laidOut, v));
         for (int i = 1; i < seen.Count; i++) Assert.NotEqual(seen[i - 1], seen[i]);

@@ -39,19 +39,6 @@ namespace I2.Loc
             }
         }
 
-        public static string CurrentLanguageCode
-        {
-            get
-            {
-                foreach (var s in Sources)
-                {
-                    var i = s == null ? -1 : s.IndexOfLanguage(CurrentLanguage);
-                    if (i >= 0) return s.Codes[i];
-                }
-                return "";
-            }
-        }
-
         public static List<string> GetAllLanguages(bool SkipDisabled = true)
         {
             var languages = new List<string>();

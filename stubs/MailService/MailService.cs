@@ -37,8 +37,6 @@ public static partial class MailService
         }
     }
 
-    public static bool IsRunning => listener != null;
-
     public static string Start()
     {
         if (listener == null)

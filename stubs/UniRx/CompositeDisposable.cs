@@ -11,7 +11,6 @@ namespace UniRx
 
         public int Count => inner.Count;
         public bool IsReadOnly => false;
-        public bool IsDisposed => inner.IsDisposed;
         public void Add(IDisposable item) => inner.Add(item);
         public bool Remove(IDisposable item) => inner.Remove(item);
         public void Clear() => inner.Clear();

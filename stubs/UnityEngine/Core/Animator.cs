@@ -28,13 +28,11 @@ namespace UnityEngine
         [NonSerialized] readonly Dictionary<int, string> states = new Dictionary<int, string>();
         [NonSerialized] readonly List<string> triggers = new List<string>();
         RuntimeAnimatorController controller;
-        public float speed = 1f;
 
         public Animator() { all.Add(this); }
 
         public RuntimeAnimatorController runtimeAnimatorController { get { return controller; } set { controller = value; Rebind(); } }
         public bool isInitialized { get { return isActiveAndEnabled; } }
-        public int layerCount { get { return Math.Max(1, (controller?.Triggers.Values.Select(v => v.layer + 1).DefaultIfEmpty(1).Max() ?? 1)); } }
 
         public void SetTrigger(string name) { triggers.Add(name); }
         public void ResetTrigger(string name) { triggers.RemoveAll(t => t == name); }

@@ -16,10 +16,10 @@ namespace UnityEngine
     public partial class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute;
+        public bool loop;
         public float volume = 1f;
         bool playing, paused;
-        float startTime, pausedAt;
+        float startTime;
 
         public bool isPlaying
         {
@@ -29,15 +29,9 @@ namespace UnityEngine
                 return playing && !paused;
             }
         }
-        public float time
-        {
-            get { float t = (paused ? pausedAt : Time.time) - startTime; return clip == null || clip.length <= 0f ? 0f : loop ? t % clip.length : Mathf.Min(t, clip.length); }
-            set { startTime = (paused ? pausedAt : Time.time) - value; }
-        }
 
         public void Play() { playing = true; paused = false; startTime = Time.time; }
         public void Stop() { playing = false; paused = false; }
-        public void Pause() { if (isPlaying) { paused = true; pausedAt = Time.time; } }
-        public void UnPause() { if (paused) { paused = false; startTime += Time.time - pausedAt; } }
+        public void Pause() { if (isPlaying) paused = true; }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's Camera (Unity engine): plain settings, no rendering.
-using System.Linq;
-
 namespace UnityEngine
 {
     // Declared here for Camera.targetTexture; its members belong to the Graphics stand-in.
@@ -8,15 +6,13 @@ namespace UnityEngine
 
     public partial class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
         public bool orthographic;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture;
         float? m_Aspect;
         Matrix4x4? m_Projection;
 
-        // The first enabled camera tagged "MainCamera" on an active object, as in Unity.
-        public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera")); } }
         public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
         public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
         public float aspect { get { return m_Aspect ?? (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); } set { m_Aspect = value; } }

@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public sealed partial class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
@@ -60,26 +59,9 @@ namespace UnityEngine
         }
     }
 
-    public partial struct Touch
-    {
-        public int fingerId, tapCount;
-        public Vector2 position, rawPosition, deltaPosition;
-        public float deltaTime;
-        public TouchPhase phase;
-    }
-
     public static partial class Input
     {
         public static DeviceOrientation deviceOrientation = DeviceOrientation.Portrait;
-        public static Touch[] touches = new Touch[0];
-        public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
-        public static Vector3 mousePosition;
-        // Stand-in state read by GetMouseButton/Down/Up, indexed by button.
-        public static bool[] mouseButton = new bool[3], mouseButtonDown = new bool[3], mouseButtonUp = new bool[3];
-        public static bool GetMouseButton(int button) { return mouseButton[button]; }
-        public static bool GetMouseButtonDown(int button) { return mouseButtonDown[button]; }
-        public static bool GetMouseButtonUp(int button) { return mouseButtonUp[button]; }
     }
 
     // Paths lie under $UNITY_STUB_ROOT (default: <temp>/unity-stub), read at each use.
@@ -88,7 +70,6 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static bool isEditor, isMobilePlatform, isPlaying = true;
         public static string version = "1.0", unityVersion = "2017.4.0f1";
-        public static int targetFrameRate = -1;
 
         static string Root
         {
@@ -98,10 +79,6 @@ namespace UnityEngine
         public static string persistentDataPath { get { return Dir("persistent"); } }
         public static string temporaryCachePath { get { return Dir("cache"); } }
         public static string streamingAssetsPath { get { return Dir("StreamingAssets"); } }
-        public static string dataPath { get { return Dir("data"); } }
-
-        public static void Quit() { PlayerPrefs.Save(); }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }
 
     public static partial class SystemInfo
@@ -137,14 +114,8 @@ namespace UnityEngine
         internal static void ResetMemory() { prefs = null; }
 
         public static void SetInt(string key, int value) { Prefs[key] = value; }
-        public static void SetFloat(string key, float value) { Prefs[key] = value; }
-        public static void SetString(string key, string value) { Prefs[key] = value; }
         public static int GetInt(string key, int defaultValue = 0) { return Prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return Prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { Prefs.Remove(key); }
-        public static void DeleteAll() { Prefs.Clear(); }
         public static void Save() { if (prefs != null) File.WriteAllText(FilePath, JsonConvert.SerializeObject(prefs)); }
     }
 }

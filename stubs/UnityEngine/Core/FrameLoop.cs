@@ -80,9 +80,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float time { get { return FrameLoop.time; } }
         public static float deltaTime { get { return FrameLoop.DeltaTime * timeScale; } }
-        public static float unscaledDeltaTime { get { return FrameLoop.DeltaTime; } }
         public static float realtimeSinceStartup { get { return FrameLoop.unscaledTime; } }
-        public static int frameCount { get { return FrameLoop.FrameCount; } }
     }
 
     public partial class YieldInstruction { }
@@ -93,25 +91,16 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public abstract partial class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-
     // A running coroutine: a stack of enumerators (nested IEnumerators run inline) and what it waits for.
     public sealed partial class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         Func<bool> waiting;
         internal bool done, atEndOfFrame, ticking;
         readonly List<Coroutine> waiters = new List<Coroutine>();
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
         internal void Stop()
         {

@@ -35,13 +35,11 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
             get { Transform p = transform.parent; return m_ActiveSelf && !m_Destroyed && (p == null || p.gameObject.activeInHierarchy); }
         }
-        public Scene scene { get { return new Scene(transform.root.gameObject.m_Scene); } }
         public bool CompareTag(string t) { return tag == t; }
 
         public static GameObject[] FindGameObjectsWithTag(string t) { return all.Where(g => !g.m_Destroyed && g.activeInHierarchy && g.tag == t).ToArray(); }
@@ -60,8 +58,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             if (typeof(Transform).IsAssignableFrom(type))
             {
                 if (type.IsInstanceOfType(transform)) return null;

@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
         static int nextHandle;
         public readonly int handle = ++nextHandle;
         public string name;
-        public int buildIndex = -1;
         public bool loaded, unloaded;
         public readonly List<GameObject> roots = new List<GameObject>();
     }
@@ -25,7 +24,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return data?.name; } set { if (data != null) data.name = value; } }
         public bool isLoaded { get { return data != null && data.loaded; } }
-        public int buildIndex { get { return data?.buildIndex ?? -1; } }
         public int handle { get { return data?.handle ?? 0; } }
         public bool IsValid() { return data != null && !data.unloaded; }
         public GameObject[] GetRootGameObjects() { return data?.roots.ToArray() ?? new GameObject[0]; }
@@ -33,8 +31,6 @@ namespace UnityEngine.SceneManagement
         public bool Equals(Scene other) { return data == other.data; }
         public override bool Equals(object obj) { return obj is Scene s && Equals(s); }
         public override int GetHashCode() { return handle; }
-        public static bool operator ==(Scene a, Scene b) { return a.data == b.data; }
-        public static bool operator !=(Scene a, Scene b) { return a.data != b.data; }
     }
 
     // Scene 0 is the application scene ("Main", renamable through Scene.name) where objects go by default.
@@ -56,7 +52,7 @@ namespace UnityEngine.SceneManagement
         internal static void ResetScenes()
         {
             scenes.Clear(); builders.Clear(); buildOrder.Clear();
-            active = new SceneData { name = "Main", buildIndex = 0, loaded = true };
+            active = new SceneData { name = "Main", loaded = true };
             scenes.Add(active);
             dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", loaded = true };
             building = null;
@@ -71,7 +67,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCount { get { return scenes.Count; } }
-        public static Scene GetActiveScene() { return new Scene(active); }
         public static Scene GetSceneAt(int index) { return new Scene(scenes[index]); }
         public static Scene GetSceneByName(string name) { return new Scene(scenes.FirstOrDefault(s => s.name == name)); }
 
@@ -103,7 +98,7 @@ namespace UnityEngine.SceneManagement
             FrameLoop.NextFrame(() =>
             {
                 if (mode == LoadSceneMode.Single) foreach (var s in scenes.ToList()) Unload(s);
-                var data = new SceneData { name = sceneName, buildIndex = buildOrder.IndexOf(sceneName) + 1 };
+                var data = new SceneData { name = sceneName };
                 scenes.Add(data);
                 if (active == null) active = data;
                 var previous = building;

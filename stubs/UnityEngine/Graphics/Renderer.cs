@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         Material[] m_Materials = new Material[1];
 
-        public bool enabled { get; set; } = true;
         public bool receiveShadows { get; set; } = true;
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public Material[] materials { get => m_Materials; set => m_Materials = value ?? new Material[0]; }

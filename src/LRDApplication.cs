@@ -78,12 +78,13 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
     {
         settings = applicationSettings;
         uiBack.BackWanted += OnBackWanted;
-        uiMenu.MapWanted += GoToHomeActivity;
+        uiMenu.MapWanted += OnMapWanted;
         uiMenu.LanguageWanted += OnLanguageWanted;
         uiMenu.SpotWanted += OnSpotWanted;
         uiMenu.SendingMailWanted += OnSendingMailWanted;
         mailController.SendingEnd += error => uiMenu.UpdateSendingMail();
         uiMenu.SetSpots(settings.Spots);
+        uiMenu.UpdateSendingMail();
     }
 
     protected override void OnActivityResult(ActivityResultCode result)
@@ -137,7 +138,7 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
 
     protected override void StateActivityBegin(object param)
     {
-        ShowMenu(true);
+        ShowMenu(currentActivityIndex >= GetHomeActivityIndex());
         ShowBack(lrdActivities[currentActivityIndex].HasBack());
         base.StateActivityBegin(param);
     }
@@ -178,13 +179,21 @@ public class LRDApplication : AbstractActivitiesApplication<ILRDActivity>
         }
     }
 
+    private void OnMapWanted()
+    {
+        uiMenu.Close();
+        GoToHomeActivity();
+    }
+
     private void OnLanguageWanted()
     {
+        uiMenu.Close();
         GoToActivity(IndexOf<LanguageActivity>());
     }
 
     private void OnSpotWanted(int id)
     {
+        uiMenu.Close();
         CurrentSpotId = id;
         GoToSpotActivity();
     }

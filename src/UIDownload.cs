@@ -59,10 +59,13 @@ public class UIDownload : UserInterface, IUserInterfaceDownload
 
     public void ShowError(string error)
     {
+        SetTrigger(TriggerIdle);
+        textProgress.text = error;
     }
 
     public void HideError()
     {
+        SetTrigger(TriggerProgress);
     }
     #endregion
     #endregion

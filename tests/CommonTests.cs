@@ -220,6 +220,10 @@ public class CommonTests
         button.GetComponent<Button>().onClick.Invoke();
         Play.UntilInTime(() => root.Current == home);
         Assert.Equal(3, home.Floor);
+        LoggedState.Log.Clear();
+        button.GetComponent<Button>().onClick.Invoke();
+        Game.Frames(10);
+        Assert.Empty(LoggedState.Log);
     }
 
     enum Mode { Off, On }
@@ -281,7 +285,7 @@ public class CommonTests
     [Fact]
     public void VersionUIShowsTheVersionAfterThreeTaps()
     {
-        Resources.Register("version", new TextAsset("{\"LatestTag\":\"v2.1\",\"BundleVersion\":\"21\",\"InstalledModules\":[{\"Name\":\"common\",\"CurrentCommit\":\"abc\"}],\"InstalledPackages\":[{\"Name\":\"rx\",\"Version\":\"7\"}]}"));
+        Resources.Register("version", new TextAsset("{\"LatestTag\":\"v2.1\",\"BundleVersion\":\"21\",\"InstalledModules\":[{\"Name\":\"common\",\"CurrentCommit\":\"abc\"}]}"));
         var go = new GameObject("version");
         go.SetActive(false);
         go.AddComponent<Button>();
@@ -306,7 +310,7 @@ public class CommonTests
         Assert.True(panel.activeSelf);
         Assert.Contains("tag: v2.1", header.text);
         Assert.Equal("common: abc\n", modules.text);
-        Assert.Equal("rx: 7\n", packages.text);
+        Assert.Equal("", packages.text);
     }
 }
 

@@ -61,13 +61,18 @@ public class DownloadTests
             BootClean();
             ContentServer.Use(server);
             Play.UntilInTime(() => log.ToString().Contains("Error: Download:"));
-            Assert.Contains("spot1_en.wav", log.ToString());
+            var ui = Game.Find("UIDownload").GetComponent<UIDownload>();
+            var text = Stage.Get<TextMeshProUGUI>(ui, "textProgress");
+            Assert.Contains("spot1_en.wav", text.text);
             Game.Frames(30);
             Assert.Null(LRDApplication.Data);
-            Assert.NotNull(Game.Find("UIDownload"));
+            Assert.True(ui.IsCurrentState("stateIdle"));
 
             File.WriteAllBytes(missing, kept);
             Game.Click("buttonRetry");
+            Game.Frames(1);
+            Assert.True(ui.IsCurrentState("stateProgress"));
+            Assert.EndsWith("%", text.text);
             Play.UntilInTime(() => Game.Find("UILanguage") != null);
             Assert.Equal(kept, File.ReadAllBytes(Local("audio/spot1_en.wav")));
         }

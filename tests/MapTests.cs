@@ -64,15 +64,21 @@ public class MapTests
     {
         Play.Start();
         var menu = Play.Ui<UIMenu>();
+        Assert.Equal(MailsStackUtils.GetMailsCount() > 0, Stage.Get<GameObject>(menu, "btSendingMail").activeSelf);
         Game.Click("buttonBack");
         Game.Frames(30);
         Assert.True(Play.IsRunning<MapActivity>());
+        menu.ToggleOpenClose();
         menu.GoToLanguage();
         Play.Until(() => Play.IsRunning<LanguageActivity>());
+        Assert.True(menu.IsOff(true));
         menu.GoToMap();
         Play.Until(() => Play.IsRunning<MapActivity>());
+        Assert.True(menu.IsOn(true));
+        menu.ToggleOpenClose();
         Stage.Get<Transform>(menu, "spotsLayout").GetChild(2).GetComponent<Button>().onClick.Invoke();
         Play.Until(() => Play.Current == Play.Activities[Home + 3] && Play.Current.HasBack());
+        Assert.True(menu.IsCurrentState("stateClosed", true, 1));
         Assert.Equal(3, LRDApplication.CurrentSpotId);
         Game.Frames(10);
         Game.Click("buttonBack");

@@ -99,4 +99,35 @@ public class MiniGameTests
         Assert.Equal("3/3 items found", Stage.Get<TMPro.TextMeshProUGUI>(Play.Ui<UIMarketGame>(), "textItemFound").text);
         Congratulated("marketGame_congratulation");
     }
+
+    [Fact]
+    public void HarbourInformation_FillsItsTextsFromTheTermsAndIcon_CloseAsksToLeave()
+    {
+        Game.Boot();
+        var source = Play.Ui<LanguageSource>();
+        source.AddTerm("harbourGame_crab_name", "Crabe", "Crab", "Krank");
+        source.AddTerm("harbourGame_crab_name_latin", "Cancer pagurus", "Cancer pagurus", "Cancer pagurus");
+        source.AddTerm("harbourGame_crab_family", "Crabes", "Crabs", "Krenked");
+        source.AddTerm("harbourGame_family", "Famille : ", "Family: ", "Familh : ");
+        LocalizationManager.CurrentLanguage = "English";
+        var name = new GameObject("textName").AddComponent<TMPro.TextMeshProUGUI>();
+        var image = new GameObject("imageIcon").AddComponent<UnityEngine.UI.Image>();
+        var ui = Stage.Build<UIHarbourInformation>(Telletia.Unity.Activity.UIReferencedObjectIds.NONE, info =>
+        {
+            Stage.Set(info, "textNames", new[] { name });
+            Stage.Set(info, "imageIcons", new[] { image });
+        });
+        var closed = false;
+        ui.CloseWanted += () => closed = true;
+        var icon = new Sprite();
+
+        ui.On("crab", icon);
+        Assert.Equal("Crab\n<size=75%>Cancer pagurus</size>", name.text);
+        Assert.Equal("<color=#EF685FFF>Family: </color>Crabs", Stage.Get<TMPro.TextMeshProUGUI>(ui, "textFamily").text);
+        Assert.Null(Stage.Get<TMPro.TextMeshProUGUI>(ui, "textKind").text);
+        Assert.Same(icon, image.sprite);
+        Assert.True(ui.IsOn(true));
+        ui.Close();
+        Assert.True(closed);
+    }
 }

@@ -103,6 +103,7 @@ public class VideoStreamTests
         }
         Assert.Equal(3, blits.Count);
         Assert.All(blits, s => Assert.Same(target, s.Texture));
+        Assert.Equal(new Vector2(0.75f, 1), new StreamedImage(frames[0]).Crop(new RectOffset { left = 1 }).Scale);
     }
 
     [Fact]

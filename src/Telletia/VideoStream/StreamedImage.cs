@@ -65,7 +65,7 @@ namespace Telletia.VideoStream {
             float w = Width;
             float h = Height;
             var rect = new Rect(rectOffset.left   / w, rectOffset.bottom / h, 
-                                rectOffset.horizontal / w, rectOffset.vertical / h);
+                                (w - rectOffset.horizontal) / w, (h - rectOffset.vertical) / h);
             return Crop(rect);
         }
         

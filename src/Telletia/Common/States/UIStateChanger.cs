@@ -135,7 +135,7 @@ namespace Telletia.Common.States {
           var oldValue = field.GetValue(state);
           var newValue = StringSerializer.FromString(parameter.Value, field.FieldType);
 
-          if (newValue != oldValue) {
+          if (!Equals(newValue, oldValue)) {
             field.SetValue(state, newValue);
             hasChanged = true;
           }

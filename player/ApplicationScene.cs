@@ -8,6 +8,7 @@ public static class ApplicationScene
     {
         var go = new GameObject("Application");
         go.SetActive(false);
+        Stage.ScreenSized(go);
         Languages.Build(go.transform);
         var app = go.AddComponent<LRDApplication>();
         Stage.Set(app, "uiMenu", Stage.Build<UIMenu>(UIReferencedObjectIds.NONE, ui =>
@@ -23,6 +24,7 @@ public static class ApplicationScene
                 var button = Stage.Get<GameObject>(ui, prefab);
                 Stage.Add<UnityEngine.UI.Button>(button);
                 Stage.Add<I2.Loc.Localize>(button);
+                Stage.Add<TMPro.TextMeshProUGUI>(button);
             }
             Stage.Button(ui.transform, "buttonMenu", ui.ToggleOpenClose);
             Stage.Button(ui.transform, "buttonMap", ui.GoToMap);

@@ -120,8 +120,8 @@ public static class Game
         }
     }
 
-    // Begin-drag at the object's position, drag to the screen point, end-drag there; a Lean Touch finger goes
-    // down, moves and goes up along the same path.
+    // Begin-drag at the object's position, a frame, drag to the screen point, a frame, end-drag there; a Lean
+    // Touch finger goes down, moves and goes up along the same path.
     public static void Drag(string name, float x, float y)
     {
         var go = Require(name);
@@ -129,12 +129,39 @@ public static class Game
         var finger = Lean.Touch.LeanTouch.Down(start);
         var data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start };
         foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+        Frames(1);
         data.delta = new Vector2(x, y) - start;
         data.position = new Vector2(x, y);
         Lean.Touch.LeanTouch.Move(finger, data.position);
         foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+        Frames(1);
         foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
         Lean.Touch.LeanTouch.Up(finger);
+    }
+
+    // Two fingers either side of the object's position, half the screen's width apart, spread (factor
+    // above 1) or pinched (below 1) to factor times that over ten frames, then lifted.
+    public static void Pinch(string name, float factor)
+    {
+        var center = (Vector2)Require(name).transform.position;
+        var half = new Vector2(Screen.width / 4f, 0f);
+        var a = Lean.Touch.LeanTouch.Down(center - half);
+        var b = Lean.Touch.LeanTouch.Down(center + half);
+        Frames(1);
+        for (var i = 1; i <= 10; i++)
+        {
+            var spread = half * (1f + (factor - 1f) * i / 10f);
+            Lean.Touch.LeanTouch.Move(a, center - spread);
+            Lean.Touch.LeanTouch.Move(b, center + spread);
+            Frames(1);
+        }
+        Lean.Touch.LeanTouch.Up(b);
+        Lean.Touch.LeanTouch.Up(a);
+    }
+
+    static float Number(string text)
+    {
+        return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     // One typed command; false when it is quit.
@@ -155,10 +182,11 @@ public static class Game
                 case "type": Type(words[1], words.Length > 2 ? words[2] : ""); break;
                 case "drag":
                     var xy = words[2].Split(' ');
-                    Drag(words[1], float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture),
-                         float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture));
+                    Drag(words[1], Number(xy[0]), Number(xy[1]));
                     break;
-                default: Console.WriteLine("commands: click NAME, type NAME TEXT, drag NAME X Y, wait N, quit"); break;
+                case "pinch": Pinch(words[1], Number(words[2])); break;
+                case "turn": Device.Turn(Number(words[1])); break;
+                default: Console.WriteLine("commands: click NAME, type NAME TEXT, drag NAME X Y, pinch NAME FACTOR, turn DEGREES, wait N, quit"); break;
             }
         }
         catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)

@@ -33,11 +33,26 @@ public static class Stage
         {
             go.AddComponent<TReference>().Id = id;
         }
+        if (typeof(Telletia.Unity.UI.UserInterface).IsAssignableFrom(typeof(T)))
+        {
+            ScreenSized(go);
+        }
         var component = Add<T>(go);
         Fill(component);
         setup?.Invoke(component);
         go.SetActive(true);
         return component;
+    }
+
+    // A UI fills the screen, as under a Canvas: a Canvas on a RectTransform stretched over its parent (a root
+    // Canvas over the screen).
+    public static void ScreenSized(GameObject go)
+    {
+        Add<Canvas>(go);
+        var rect = Add<RectTransform>(go);
+        rect.anchorMin = Vector2.zero;
+        rect.anchorMax = Vector2.one;
+        rect.sizeDelta = Vector2.zero;
     }
 
     // The object's component of that type, added when it has none (AddComponent adds what the class requires).

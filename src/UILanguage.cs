@@ -19,6 +19,7 @@ public class UILanguage : AdaptiveUserInterface, IUserInterfaceLanguage {
         foreach (var language in languages) {
             var button = Instantiate(buttonPrefab, buttonsLayout, false);
             button.name = language;
+            button.GetComponentInChildren<Text>().text = language;
             button.GetComponentInChildren<Button>().onClick.AddListener(() => SetLanguage(language));
         }
     }

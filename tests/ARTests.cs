@@ -59,8 +59,13 @@ public class ARTests : IDisposable
         Assert.Equal("ra_calibration_tutorial", InstructionsTerm);
         Assert.True(Game.Find("calibrationPanel").GetComponent<StandardToggleObject>().IsOn());
 
-        Game.Find("slider").GetComponent<Slider>().value = 1f;
-        Assert.Equal(90f, Game.Find("referentiel").transform.rotation.eulerAngles.y, 1);
+        var slider = Game.Find("slider").transform.position;
+        Game.Command("drag slider " + (slider.x + 50) + " " + slider.y);
+        var referentiel = Game.Find("referentiel").transform;
+        Assert.Equal(90f, referentiel.rotation.eulerAngles.y, 1);
+        Game.Command("turn 90");
+        Game.Frames(10);
+        Assert.True(Quaternion.Angle(referentiel.rotation * Quaternion.Euler(0, 90, 0), Game.Find("ARCamera").transform.rotation) < 1f);
 
         Game.Click("buttonCalibration");
         Game.Frames(1);
@@ -76,6 +81,8 @@ public class ARTests : IDisposable
     public void RAGate_KnightsFightAndThePhotoIsMailed()
     {
         Play.Start();
+        var gate = MapAssets.SpotLocations[7];
+        Input.location.lastData = new LocationInfo { longitude = gate.x, latitude = gate.y };
         Play.OpenSpot<RAGateActivity>();
         Game.Click("buttonCalibration");
         Play.Until(() => Game.Find("animationButton").GetComponent<ToggleButton>().IsOn());
@@ -88,6 +95,7 @@ public class ARTests : IDisposable
         }
         Assert.True(Game.Find("gate").GetComponent<StandardToggleObject>().IsOff());
         Assert.Equal("raGate_photo_tutorial", InstructionsTerm);
+        Assert.True(Vector3.Distance(Game.Find("referentiel").transform.position, Game.Find("ARCamera").transform.position) < 1f);
 
         var received = MailService.Received.Count;
         SendPhoto("Alice", "alice@example.org");
@@ -95,6 +103,11 @@ public class ARTests : IDisposable
         Assert.Equal("alice@example.org", mail.Mail);
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, mail.Png[..4]);
         Assert.Equal(0, MailsStackUtils.GetMailsCount());
+
+        Play.Until(() => Game.Find("animationButton").GetComponent<ToggleButton>().IsOn(), 300);
+        Game.Click("animationButton");
+        Game.Frames(1);
+        Assert.True(Play.Ui<RAGateKnightController>().GetComponentInChildren<RAGateKnight>().IsCurrentState("Fight", layer: 1));
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using Lean.Touch;
 using Telletia.Unity.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,24 +37,6 @@ public class ChurchCastleTests
         return Quaternion.Angle(before, cam.transform.rotation);
     }
 
-    // Three two-finger gestures, the fingers' spread going from one fraction of the screen's width to the other.
-    static void Pinch(float from, float to)
-    {
-        for (var gesture = 0; gesture < 3; gesture++)
-        {
-            var a = LeanTouch.Down(new Vector2(Screen.width * (1 - from) / 2, 500));
-            var b = LeanTouch.Down(new Vector2(Screen.width * (1 + from) / 2, 500));
-            for (var i = 1; i <= 10; i++)
-            {
-                var spread = from + (to - from) * i / 10;
-                LeanTouch.Move(b, new Vector2(Screen.width * (1 + spread) / 2, 500));
-                LeanTouch.Move(a, new Vector2(Screen.width * (1 - spread) / 2, 500));
-            }
-            LeanTouch.Up(b);
-            LeanTouch.Up(a);
-        }
-    }
-
     [Fact]
     public void CastleOrbitsAndZoomsThePoiPanelPausesTheCamera()
     {
@@ -63,9 +44,9 @@ public class ChurchCastleTests
         Play.OpenSpot<CastleActivity>();
         var cam = Play.Ui<GarleRen.NavCamOrbital>();
         Assert.True(Turned(cam, 300, 100) > 5f);
-        Pinch(0.1f, 0.9f);
+        for (var i = 0; i < 5; i++) Game.Pinch("NavCamOrbital", 2f);
         Assert.Equal(cam.distanceMin, cam.distance);
-        Pinch(0.9f, 0.1f);
+        for (var i = 0; i < 5; i++) Game.Pinch("NavCamOrbital", 0.1f);
         Assert.Equal(cam.distanceMax, cam.distance);
 
         Game.Click("poi_tower");

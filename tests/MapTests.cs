@@ -18,6 +18,9 @@ public class MapTests
         Game.Frames(3);
         var spots = Resources.Load<MapSettings>("MapSettings").Spots;
         Assert.Equal(spots.Count, SpotButtons.Length);
+        Assert.Equal("1", Stage.Get<TMPro.TextMeshProUGUI>(SpotButtons[0], "txtId").text);
+        Assert.Equal("The panorama", Stage.Get<I2.Loc.Localize>(SpotButtons[0], "locLabel").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("The gate", Stage.Get<Transform>(Play.Ui<UIMenu>(), "spotsLayout").GetChild(7).GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.Equal(new[] { true, false }, SpotButtons.Take(2).Select(b => b.IsOn(true)));
         var indicator = Stage.Get<RectTransform>(Play.Ui<UIMap>(), "locationIndicator");
         Assert.Equal(SpotButtons[0].GetComponent<RectTransform>().anchorMin, indicator.anchorMin);
@@ -29,7 +32,7 @@ public class MapTests
         Play.Start();
         SpotButtons[1].OnPointerClick(new PointerEventData(EventSystem.current));
         Play.Until(() => Play.Current == Play.Activities[Home + 2] && !Play.IsRunning<MapActivity>() && Play.Current.HasBack());
-        Assert.Equal(2, LRDApplication.CurrentSpotId);
+        Assert.Equal(1, LRDApplication.CurrentSpotId);
     }
 
     [Fact]
@@ -79,7 +82,7 @@ public class MapTests
         Stage.Get<Transform>(menu, "spotsLayout").GetChild(2).GetComponent<Button>().onClick.Invoke();
         Play.Until(() => Play.Current == Play.Activities[Home + 3] && Play.Current.HasBack());
         Assert.True(menu.IsCurrentState("stateClosed", true, 1));
-        Assert.Equal(3, LRDApplication.CurrentSpotId);
+        Assert.Equal(2, LRDApplication.CurrentSpotId);
         Game.Frames(10);
         Game.Click("buttonBack");
         Play.Until(() => Play.IsRunning<MapActivity>());
@@ -99,5 +102,7 @@ public class MapTests
         Input.deviceOrientation = Screen.orientation == ScreenOrientation.Portrait ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait;
         Game.Frames(2);
         Assert.True(counter.IsOn(true));
+        var map = Stage.Get<RawImage>(Play.Ui<UIMap>(), "backgroundMap").GetComponent<RectTransform>();
+        Assert.True(float.IsFinite(map.anchorMin.x) && float.IsFinite(map.anchorMax.y) && map.rect.width > 0);
     }
 }

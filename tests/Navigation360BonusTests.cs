@@ -39,14 +39,13 @@ public class Navigation360BonusTests : IDisposable
     }
 
     [Fact]
-    public void Navigation360_LoadsTheSpotSky_PoiShowsItsInformation_ModeToggles_LeavingUnloadsTextures()
+    public void Navigation360_LoadsTheSpotSky_PoiShowsItsInformation_DragPansGyroFollowsThePhone_LeavingUnloadsTextures()
     {
-        Device(false);
         Play.Start();
         Play.OpenSpot<Navigation360Activity>();
         var box = Sky("BOX");
         var textures = box.Maps.Select(MapTexture).ToList();
-        Assert.Equal(Navigation360BonusScenes.CubeMaps.Select(n => "Navigation360_1" + n), textures.Select(t => t.name));
+        Assert.Equal(Navigation360BonusScenes.CubeMaps.Select(n => "Navigation360_0" + n), textures.Select(t => t.name));
         Assert.Equal(2, Game.Find("buttonsLayout").transform.childCount);
         var audio = Game.Find("AUDIOSOURCE").GetComponent<AudioSource>();
         Assert.True(audio.isPlaying && audio.loop);
@@ -62,35 +61,47 @@ public class Navigation360BonusTests : IDisposable
         Assert.False(Stage.Get<bool>(camera, "isPaused"));
 
         Assert.Equal(Navigation360CameraMode.TOUCH, camera.GetMode());
+        var before = camera.Rotation;
+        Game.Command("drag BOX 200 0");
+        Assert.True(Quaternion.Angle(before, camera.Rotation) > 5f);
+
         Game.Click("toggleButton");
         Assert.Equal(Navigation360CameraMode.GYRO, camera.GetMode());
         Play.Until(() => Game.Find("toggleButton").GetComponent<Navigation360CameraModeButton>().IsOn());
+        Game.Frames(40);
+        Assert.True(Quaternion.Angle(Quaternion.identity, camera.Rotation) < 1f);
+        Game.Command("turn 90");
+        Game.Frames(10);
+        Assert.True(Quaternion.Angle(Quaternion.Euler(0, 90, 0), camera.Rotation) < 1f);
         Game.Click("toggleButton");
         Assert.Equal(Navigation360CameraMode.TOUCH, camera.GetMode());
 
         Game.Click("buttonBack");
         Play.Until(() => Play.Current is MapActivity);
         Assert.All(box.Maps, map => Assert.Null(MapTexture(map)));
-        Assert.NotSame(textures[0], Resources.Load<Texture>("Navigation360_1_front"));
+        Assert.NotSame(textures[0], Resources.Load<Texture>("Navigation360_0_front"));
         Assert.False(audio.isPlaying);
     }
 
     [Fact]
     public void Navigation360_SphereSpot_LoadsTheSphereSkyOnly()
     {
-        Device(false);
         Play.Start();
-        Resources.Register("Navigation360Settings_1", () => Resources.Load<Navigation360Settings>("Navigation360Settings_9"));
+        Resources.Register("Navigation360Settings_0", () => Resources.Load<Navigation360Settings>("Navigation360Settings_9"));
         Play.OpenSpot<Navigation360Activity>();
         Assert.Equal("Navigation360_9_sphere", MapTexture(Sky("SPHERE").Maps[0]).name);
         Assert.All(Sky("BOX").Maps, map => Assert.Null(MapTexture(map)));
         Play.Until(() => Sky("SPHERE").IsOn() && Sky("BOX").IsOff());
     }
 
+    // The player's phone has a gyroscope; without one, the device is changed once at the Map.
     static void OpenBonus(bool gyro)
     {
-        Device(gyro);
         Play.Start();
+        if (!gyro)
+        {
+            Device(false);
+        }
         foreach (var spot in Resources.Load<ApplicationSettings>("ApplicationSettings").Spots)
         {
             PlayerPrefs.SetInt("druid_" + spot.Id, 1);

@@ -11,14 +11,21 @@ public class SensorsTests : IDisposable
 {
     readonly List<IDisposable> subscriptions = new List<IDisposable>();
 
+    // Each test starts and ends on a device with no sensors, whatever the player's phone left.
     public SensorsTests()
     {
         FrameLoop.Reset();
+        NoDevice();
     }
 
     public void Dispose()
     {
         subscriptions.ForEach(s => s.Dispose());
+        NoDevice();
+    }
+
+    static void NoDevice()
+    {
         SetPhone(false);
         Input.gyro.gravity = Vector3.zero;
         Input.gyro.attitude = Quaternion.identity;

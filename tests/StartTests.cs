@@ -11,7 +11,7 @@ public class StartTests
     {
         Game.Boot();
         Play.Until(() => Play.IsRunning<LanguageActivity>(), 3000);
-        Assert.NotNull(Game.Find("Breton"));
+        Assert.Equal("Breton", Game.Find("Breton").GetComponentInChildren<UnityEngine.UI.Text>().text);
         Game.Click("French");
         Assert.Equal("French", LocalizationManager.CurrentLanguage);
         Play.Until(() => Play.IsRunning<SaveActivity>());

@@ -10,6 +10,14 @@ public static class Languages
         var go = new GameObject("I2Languages");
         go.transform.SetParent(parent, false);
         var source = Source(go);
+        source.AddTerm("spot_00_name", "Le panorama", "The panorama", "Ar gwel-dro");
+        source.AddTerm("spot_01_name", "La place", "The square", "Ar blasenn");
+        source.AddTerm("spot_02_name", "La fontaine", "The fountain", "Ar feunteun");
+        source.AddTerm("spot_03_name", "Le marché", "The market", "Ar marc'had");
+        source.AddTerm("spot_04_name", "L'église", "The church", "An iliz");
+        source.AddTerm("spot_05_name", "Le château", "The castle", "Ar c'hastell");
+        source.AddTerm("spot_06_name", "Les remparts", "The ramparts", "Ar mogerioù");
+        source.AddTerm("spot_07_name", "La porte", "The gate", "An nor");
         source.AddTerm("uiMap_druid_count", "#count# druides sur #total#", "#count# druids of #total#", "#count# drouiz war #total#");
         source.AddTerm("church_tutorial", "Écoutez l'histoire de l'église.", "Listen to the story of the church.", "Selaouit istor an iliz.");
         source.AddTerm("castle_tutorial", "Tournez autour du château et touchez ses points.", "Turn around the castle and touch its points.", "Treiit en-dro d'ar c'hastell ha stokit e boentoù.");

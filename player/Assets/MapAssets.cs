@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class MapAssets
 {
-    // Spots 1..8 in the order of the spot activities, a hundred metres or so apart.
+    // Spots 0..7 in the order of the spot activities, a hundred metres or so apart.
     public static readonly Vector2[] SpotLocations =
     {
         new Vector2(-1.6800f, 48.1110f), new Vector2(-1.6790f, 48.1115f), new Vector2(-1.6780f, 48.1108f), new Vector2(-1.6770f, 48.1112f),
@@ -22,7 +22,7 @@ public static class MapAssets
         for (var i = 0; i < SpotLocations.Length; i++)
         {
             var spot = new MapSpotSettings();
-            Stage.Set(spot, "id", i + 1);
+            Stage.Set(spot, "id", i);
             Stage.Set(spot, "gpsLocation", SpotLocations[i]);
             spots.Add(spot);
         }

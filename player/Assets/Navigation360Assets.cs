@@ -1,14 +1,14 @@
-// Asset stand-ins for Navigation360: a cube-mapped spot (id 1) and a sphere-mapped one (id 9), two POIs each with
+// Asset stand-ins for Navigation360: a cube-mapped spot (id 0) and a sphere-mapped one (id 9), two POIs each with
 // their terms in the spot's dictionary, a silent looping clip, and blank textures named as the sky maps ask.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class Navigation360Assets
 {
-    [AssetStandIn("Navigation360Settings_1")]
-    static Object Spot1()
+    [AssetStandIn("Navigation360Settings_0")]
+    static Object Spot0()
     {
-        return Settings("Navigation360_1", Navigation360MappingMethod.CUBE, Navigation360BonusScenes.CubeMaps);
+        return Settings("Navigation360_0", Navigation360MappingMethod.CUBE, Navigation360BonusScenes.CubeMaps);
     }
 
     [AssetStandIn("Navigation360Settings_9")]

@@ -14,7 +14,7 @@ public static class StartAssets
     {
         var settings = ScriptableObject.CreateInstance<ApplicationSettings>();
         var spots = new List<SpotData>();
-        for (var id = 1; id <= MapAssets.SpotLocations.Length; id++)
+        for (var id = 0; id < MapAssets.SpotLocations.Length; id++)
         {
             var spot = new SpotData();
             Stage.Set(spot, "id", id);

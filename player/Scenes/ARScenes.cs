@@ -24,7 +24,8 @@ public static class ARScenes
                 knights[i] = Stage.Add<RAGateKnight>(go);
                 go.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
                 {
-                    Triggers = { ["triggerFight"] = (1, "Fight"), ["triggerIdle"] = (1, "Idle") }
+                    Triggers = { ["triggerFight"] = (1, "Fight"), ["triggerIdle"] = (1, "Idle") },
+                    ExitTimes = { ["Fight"] = (4f, "Idle") }
                 };
             }
             Stage.Set(controller, "knights", knights);
@@ -35,14 +36,14 @@ public static class ARScenes
     [SceneBuilder("RACastleActivity")]
     static void RACastle()
     {
-        Screen<UIRACastle>();
+        Screen<UIRACastle>(MapAssets.SpotLocations[6]);
         ChurchCastleScenes.Instructions();
     }
 
     [SceneBuilder("RAGateActivity")]
     static void RAGate()
     {
-        Screen<UIRAGate>(ui =>
+        Screen<UIRAGate>(MapAssets.SpotLocations[7], ui =>
         {
             Stage.Get<ToggleButton>(ui, "animationButton").Click += ui.PlayAnimation;
             Stage.Button(ui.transform, "buttonScreenshot", ui.Screenshot);
@@ -63,20 +64,21 @@ public static class ARScenes
         });
     }
 
-    // The sensors' referential and the AR camera that SensorsAR turns in it, then the camera view.
-    static void Screen<T>(System.Action<T> setup = null) where T : UIRAActivity
+    // The sensors' referential with its origin at the spot and the AR camera that SensorsAR turns in it, then the
+    // camera view.
+    static void Screen<T>(Vector2 spot, System.Action<T> setup = null) where T : UIRAActivity
     {
         var referentiel = new GameObject("referentiel");
         referentiel.AddComponent<UIReferencedObject>().Id = UIReferencedObjectIds.REF_2;
         var camera = new GameObject("ARCamera");
         camera.SetActive(false);
         camera.AddComponent<Camera>();
-        camera.AddComponent<SensorsAR>().referentiel = referentiel.transform;
+        var sensors = camera.AddComponent<SensorsAR>();
+        sensors.referentiel = referentiel.transform;
+        sensors.origin = new DradaTia.Location(spot.x, spot.y, 0, 0);
         camera.SetActive(true);
         Stage.Build<T>(UIReferencedObjectIds.UI_ACTIVITY, ui =>
         {
-            ui.gameObject.AddComponent<Canvas>();
-            Stage.Add<RectTransform>(ui.gameObject);
             var container = Stage.Get<RawImage>(ui, "webCamTextureContainer");
             Stage.Set(ui, "videoStreamObserver", Stage.Add<UiRawImageObserverMB>(container.gameObject));
             Stage.Set(ui, "objectsOnInCalibration", new[] { Panel(ui, "calibrationPanel") });

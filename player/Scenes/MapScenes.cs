@@ -21,7 +21,9 @@ public static class MapScenes
         {
             var poi = Stage.Get<GameObject>(ui, "poiPrefab");
             poi.AddComponent<RectTransform>();
-            Stage.Fill(Stage.Add<MapButton>(poi));
+            var button = Stage.Add<MapButton>(poi);
+            Stage.Fill(button);
+            Stage.Add<TMPro.TextMeshProUGUI>(Stage.Get<I2.Loc.Localize>(button, "locLabel").gameObject);
             poi.GetComponent<Animator>().runtimeAnimatorController = PressableController();
             Stage.Set(ui, "druidItems", settings.Spots.ConvertAll(spot =>
             {

@@ -53,11 +53,14 @@ public static class MiniGameScenes
         Stage.Build<UICongratulations>(UIReferencedObjectIds.UI_9, ui => Stage.Button(ui.transform, "buttonNext", ui.Next));
     }
 
+    // A child anchored at its parent's lower left corner, so that it keeps its place when the screen turns.
     static T Child<T>(Transform parent, string name, Vector2 size) where T : Component
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
-        Stage.Add<RectTransform>(go).sizeDelta = size;
+        var rect = Stage.Add<RectTransform>(go);
+        rect.sizeDelta = size;
+        rect.anchorMin = rect.anchorMax = Vector2.zero;
         return Stage.Add<T>(go);
     }
 
@@ -102,9 +105,6 @@ public static class MiniGameScenes
     {
         Stage.Build<UIPuzzle>(UIReferencedObjectIds.UI_ACTIVITY, ui =>
         {
-            var screen = Stage.Add<RectTransform>(ui.gameObject);
-            screen.sizeDelta = new Vector2(1920f, 1080f);
-            screen.position = new Vector3(960f, 540f, 0f);
             Stage.Set(ui, "scaleFactor", 0.5f);
             var spot = Stage.Prefab("spotPrefab");
             Stage.Add<RectTransform>(spot.gameObject);
@@ -124,7 +124,7 @@ public static class MiniGameScenes
             for (var i = 0; i < 4; i++)
             {
                 var piece = Child<PuzzleItem>(board, "piece" + (i + 1), new Vector2(540f, 540f));
-                piece.GetComponent<RectTransform>().anchoredPosition = new Vector2(i % 2 == 0 ? -270f : 270f, i < 2 ? 270f : -270f);
+                piece.GetComponent<RectTransform>().anchoredPosition = new Vector2(i % 2 == 0 ? 270f : 810f, i < 2 ? 810f : 270f);
                 Stage.Add<Image>(piece.gameObject);
                 pieces.Add(piece);
             }

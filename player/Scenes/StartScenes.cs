@@ -9,7 +9,11 @@ public static class StartScenes
     [SceneBuilder("LanguageActivity")]
     static void Language()
     {
-        Stage.Build<UILanguage>(UIReferencedObjectIds.UI_ACTIVITY, ui => Stage.Add<Button>(Stage.Get<GameObject>(ui, "buttonPrefab")));
+        Stage.Build<UILanguage>(UIReferencedObjectIds.UI_ACTIVITY, ui =>
+        {
+            Stage.Add<Button>(Stage.Get<GameObject>(ui, "buttonPrefab"));
+            Stage.Add<Text>(Stage.Get<GameObject>(ui, "buttonPrefab"));
+        });
     }
 
     [SceneBuilder("SaveActivity")]

@@ -7,9 +7,11 @@ namespace UnityEngine
 {
     // Stand-in API: Triggers maps a trigger to the (layer, state) it leads to. A trigger with no entry named
     // "triggerX" leads layer 0 to "stateX"; other unknown triggers are dropped. Every layer starts in "stateOff".
+    // ExitTimes maps a state to the length of its clip and the state it hands on to then (an exit-time transition).
     public partial class RuntimeAnimatorController : Object
     {
         public Dictionary<string, (int layer, string state)> Triggers = new Dictionary<string, (int layer, string state)>();
+        public Dictionary<string, (float length, string next)> ExitTimes = new Dictionary<string, (float length, string next)>();
     }
 
     public partial struct AnimatorStateInfo
@@ -26,6 +28,7 @@ namespace UnityEngine
         public const string DefaultState = "stateOff";
         internal static readonly List<Animator> all = new List<Animator>();
         [NonSerialized] readonly Dictionary<int, string> states = new Dictionary<int, string>();
+        [NonSerialized] readonly Dictionary<int, float> entered = new Dictionary<int, float>();
         [NonSerialized] readonly List<string> triggers = new List<string>();
         RuntimeAnimatorController controller;
 
@@ -40,7 +43,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = states.TryGetValue(layerIndex, out var s) ? s : DefaultState }; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = triggers.Select(Target).LastOrDefault(to => to?.layer == layerIndex)?.state }; }
         public bool IsInTransition(int layerIndex) { return triggers.Any(t => Target(t)?.layer == layerIndex); }
-        public void Rebind() { states.Clear(); triggers.Clear(); }
+        public void Rebind() { states.Clear(); entered.Clear(); triggers.Clear(); }
 
         (int layer, string state)? Target(string t)
         {
@@ -50,9 +53,14 @@ namespace UnityEngine
 
         internal void ApplyTriggers()
         {
-            foreach (var to in triggers.Select(Target).Where(to => to != null).ToList()) states[to.Value.layer] = to.Value.state;
+            foreach (var to in triggers.Select(Target).Where(to => to != null).ToList()) Enter(to.Value.layer, to.Value.state);
             triggers.Clear();
+            if (controller == null) return;
+            foreach (var layer in states.Keys.ToList())
+                if (controller.ExitTimes.TryGetValue(states[layer], out var exit) && Time.time - entered[layer] >= exit.length) Enter(layer, exit.next);
         }
+
+        void Enter(int layer, string state) { states[layer] = state; entered[layer] = Time.time; }
 
         internal override void OnDisableInternal() { Rebind(); }
     }

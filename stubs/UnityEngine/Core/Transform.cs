@@ -116,13 +116,21 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition { get { return new Vector2(m_Anchored.x, m_Anchored.y); } set { m_Anchored = new Vector3(value.x, value.y, m_Anchored.z); } }
 
-        Vector2 ParentSize { get { return m_Parent is RectTransform p ? p.rect.size : Vector2.zero; } }
+        // A root Canvas is laid out in the screen, its lower left corner at the origin.
+        Rect ParentRect
+        {
+            get
+            {
+                if (m_Parent is RectTransform p) return p.rect;
+                return m_Parent == null && GetComponent<Canvas>() != null ? new Rect(0f, 0f, Screen.width, Screen.height) : new Rect();
+            }
+        }
+        Vector2 ParentSize { get { return ParentRect.size; } }
         Vector2 AnchorRef
         {
             get
             {
-                if (!(m_Parent is RectTransform p)) return Vector2.zero;
-                Rect r = p.rect;
+                Rect r = ParentRect;
                 return new Vector2(r.x + r.width * Mathf.Lerp(anchorMin.x, anchorMax.x, pivot.x), r.y + r.height * Mathf.Lerp(anchorMin.y, anchorMax.y, pivot.y));
             }
         }

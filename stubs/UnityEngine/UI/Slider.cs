@@ -1,9 +1,11 @@
 // Stand-in for UnityEngine.UI's Slider (Unity UI).
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public partial class Slider : Selectable
+    // A horizontal slider, left to right: a drag sets the value from the pointer along its rectangle.
+    public partial class Slider : Selectable, IDragHandler
     {
         public partial class SliderEvent : UnityEvent<float> { }
 
@@ -20,6 +22,15 @@ namespace UnityEngine.UI
                 if (m_Value == v) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
+            }
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            var rect = (RectTransform)transform;
+            if (IsInteractable() && RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, eventData.position, null, out var local))
+            {
+                value = Mathf.Lerp(minValue, maxValue, (local.x - rect.rect.xMin) / rect.rect.width);
             }
         }
     }

@@ -11,8 +11,9 @@ public static class StartScenes
     {
         Stage.Build<UILanguage>(UIReferencedObjectIds.UI_ACTIVITY, ui =>
         {
-            Stage.Add<Button>(Stage.Get<GameObject>(ui, "buttonPrefab"));
-            Stage.Add<Text>(Stage.Get<GameObject>(ui, "buttonPrefab"));
+            var prefab = Stage.Get<GameObject>(ui, "buttonPrefab");
+            Stage.Add<Button>(prefab);
+            Stage.Add<Text>(prefab);
         });
     }
 

@@ -27,10 +27,11 @@ namespace UnityEngine.UI
 
         public virtual void OnDrag(PointerEventData eventData)
         {
-            var rect = (RectTransform)transform;
-            if (IsInteractable() && RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, eventData.position, null, out var local))
+            var rectTransform = (RectTransform)transform;
+            if (IsInteractable() && RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, eventData.position, null, out var local))
             {
-                value = Mathf.Lerp(minValue, maxValue, (local.x - rect.rect.xMin) / rect.rect.width);
+                var rect = rectTransform.rect;
+                value = Mathf.Lerp(minValue, maxValue, (local.x - rect.xMin) / rect.width);
             }
         }
     }

@@ -14,7 +14,7 @@ public abstract class AAndroidJavaProxy : AndroidJavaProxy
 	
     protected bool equals (AndroidJavaObject obj)
     {
-        return this.Equals (obj);
+        return base.equals (obj);
     }
 
     protected System.Type getClass ()

@@ -158,6 +158,10 @@ public class DownloadToFileState<T> : ProgressState where T : ADownloadToFileReq
         }
         else
         {
+            if(www != null)
+            {
+                www.Dispose();
+            }
             www = new WWW(aRequests[0].Url);
         }
     }

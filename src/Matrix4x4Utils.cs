@@ -18,16 +18,16 @@ public static class Matrix4x4Utils {
 	}
 
 	/// <summary>
-	/// Each component is the length of the matching row of the upper 3x3 block; a plain scale
-	/// matrix diag(2, 3, 4) gives (2, 3, 4).
+	/// Each component is the length of the matching column of the upper 3x3 block; a plain scale
+	/// matrix diag(2, 3, 4) gives (2, 3, 4), rotated or not.
 	/// </summary>
 	public static Vector3 GetScale(this Matrix4x4 matrix) {
 		var tModel = matrix.GetColumn(0);
 		var lModel = matrix.GetColumn(1);
 		var dModel = matrix.GetColumn(2);
-		float scaleX = Mathf.Sqrt(tModel.x * tModel.x + lModel.x * lModel.x + dModel.x * dModel.x);
-		float scaleY = Mathf.Sqrt(tModel.y * tModel.y + lModel.y * lModel.y + dModel.y * dModel.y);
-		float scaleZ = Mathf.Sqrt(tModel.z * tModel.z + lModel.z * lModel.z + dModel.z * dModel.z);
+		float scaleX = Mathf.Sqrt(tModel.x * tModel.x + tModel.y * tModel.y + tModel.z * tModel.z);
+		float scaleY = Mathf.Sqrt(lModel.x * lModel.x + lModel.y * lModel.y + lModel.z * lModel.z);
+		float scaleZ = Mathf.Sqrt(dModel.x * dModel.x + dModel.y * dModel.y + dModel.z * dModel.z);
 
 		return new Vector3 (scaleX, scaleY, scaleZ);
 	}

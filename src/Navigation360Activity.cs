@@ -166,7 +166,8 @@ public class Navigation360Activity : AbstractScenesActivity<Navigation360Referen
                 currentSky = IsStereoSupported && settings.IsStereoscopic ? skyStereoBox : skyBox;
                 break;
             case Navigation360MappingMethod.HALFSPHERE:
-                Debug.Log("Actually Not supported");
+                Debug.Log("Half sphere not supported, shown on the sphere");
+                currentSky = skySphere;
                 break;
             case Navigation360MappingMethod.SPHERE:
                 currentSky = skySphere;

@@ -123,6 +123,7 @@ public class Navigation360Camera : StandardToggleObject
         if (graphRun.GetState() == null)
         {
             SetMode(Navigation360CameraMode.TOUCH);
+            return;
         }
 
         if (graphRun.GetState().Mode == Navigation360CameraMode.TOUCH)

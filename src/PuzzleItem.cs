@@ -5,7 +5,7 @@
  * those stored values. During a drag the item follows the pointer inside DragArea with a drag
  * material, switching to the found scale on begin and back to the tray scale on end. DragBegin and
  * DragEnd let a listener react, for example by calling ResetPosition or SetAsFound, which sets
- * isFound so later drag begins no longer rescale the item.
+ * isFound so later drags no longer rescale the item.
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -200,8 +200,9 @@ public class PuzzleItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
     protected virtual void OnDragEnd(PointerEventData eventData)
     {
-        // Always restores the tray scale, whether or not the item is found, before DragEnd fires.
-        rectTransform.localScale = unfoundLocalScale;
+        // Restores the tray scale before DragEnd fires; a found item keeps its slot scale.
+        if (!isFound)
+            rectTransform.localScale = unfoundLocalScale;
 
         if (DragEnd != null)
             DragEnd(this, eventData);

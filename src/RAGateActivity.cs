@@ -287,7 +287,10 @@ public class RAGateActivity : AbstractRAActivity<IUserInterfaceRAGate>
     private void OnSendingMailEnd(bool error)
     {
         graphSendingScreenshot.StopState();
-        OnScreenshotCloseWanted();
+        if (error)
+            uiScreenshot.GoToError();
+        else
+            OnScreenshotCloseWanted();
     }
 
     private void StateSendingEnd()

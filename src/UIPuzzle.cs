@@ -88,6 +88,10 @@ public class UIPuzzle : AdaptiveUserInterface, IUserInterfacePuzzle
 		piecesAreaLeft.SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, spacing);
 		piecesAreaRight.SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, spacing);
 
+		// Les emplacements ne sont créés qu'au premier affichage : un nouvel affichage garde la partie en cours
+		if (spots != null)
+			return;
+
 		List<int> sequence = new List<int> ();
 
 		spots = new List<RectTransform> ();
@@ -166,7 +170,7 @@ public class UIPuzzle : AdaptiveUserInterface, IUserInterfacePuzzle
 		float maxX = area.rect.width - rectWidth * scaleFactor;
 		float minY = 0;
 		float maxY = area.rect.height - rectHeight * scaleFactor;
-		float deltaY = (maxY - minY) / (area.transform.childCount - 1);
+		float deltaY = (maxY - minY) / Mathf.Max (1, area.transform.childCount - 1);
 
 		for (int i = 0; i < area.transform.childCount; ++i)
 			area.transform.GetChild (i).GetComponent<PuzzleItem> ().SetUnfoundPosition (new Vector2 (Random.Range (minX, maxX), minY + deltaY * i), scaleFactor);

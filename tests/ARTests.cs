@@ -1,5 +1,6 @@
 // AR activities through LRDApplication: the camera stream and calibration (RACastle), the knights and the photo
-// mailed through the loopback photo-mail service (RAGate), and a mail waiting while the service is down.
+// mailed through the loopback photo-mail service (RAGate), and a mail that fails shown as an error and waiting while
+// the service is down.
 using System;
 using System.Threading;
 using I2.Loc;
@@ -30,8 +31,8 @@ public class ARTests : IDisposable
 
     static bool IsState(Component target, int layer, string state) => target.GetComponent<Animator>().GetCurrentAnimatorStateInfo(layer).IsName(state);
 
-    // Screenshot, preview, save, mail form filled and sent; runs until the form has closed.
-    static void SendPhoto(string name, string mail)
+    // Screenshot, preview, save, mail form filled and sent; runs until the form has closed, or shows the error.
+    static UIRAGateScreenshot SendPhoto(string name, string mail)
     {
         var screenshot = Play.Ui<UIRAGateScreenshot>();
         Game.Click("buttonScreenshot");
@@ -43,7 +44,8 @@ public class ARTests : IDisposable
         Game.Type("mailField", mail);
         Game.Frames(1);
         Game.Click("sendButton");
-        Wait(() => screenshot.IsOff());
+        Wait(() => screenshot.IsOff() || IsState(screenshot, 2, "stateError"));
+        return screenshot;
     }
 
     [Fact]
@@ -98,7 +100,7 @@ public class ARTests : IDisposable
         Assert.True(Vector3.Distance(Game.Find("referentiel").transform.position, Game.Find("ARCamera").transform.position) < 1f);
 
         var received = MailService.Received.Count;
-        SendPhoto("Alice", "alice@example.org");
+        Assert.True(SendPhoto("Alice", "alice@example.org").IsOff());
         var mail = MailService.Received[received];
         Assert.Equal("alice@example.org", mail.Mail);
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, mail.Png[..4]);
@@ -116,8 +118,14 @@ public class ARTests : IDisposable
         Play.Start();
         Play.OpenSpot<RAGateActivity>();
         MailService.Stop();
-        SendPhoto("Bob", "bob@example.org");
+        var screenshot = SendPhoto("Bob", "bob@example.org");
+        Assert.True(screenshot.IsOn());
         Assert.Equal(1, MailsStackUtils.GetMailsCount());
+        Game.Click("buttonRetry");
+        Game.Frames(1);
+        Assert.True(IsState(screenshot, 2, "stateMail"));
+        Game.Click("buttonClose");
+        Play.Until(() => screenshot.IsOff());
 
         Game.Click("buttonMenu");
         Assert.Equal("1", Stage.Get<TextMeshProUGUI>(Play.Ui<UIMenu>(), "textMailCount").text);

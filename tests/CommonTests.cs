@@ -33,8 +33,8 @@ public class CommonTests
         Play.UntilInTime(() => group.IsDone);
     }
 
-    // A loopback HTTP server giving the same body (with an ETag) for every path.
-    static HttpListener Serve(byte[] body, out string root)
+    // A loopback HTTP server giving the same status and body (with an ETag) for every path.
+    static HttpListener Serve(byte[] body, out string root, int status = 200)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -51,6 +51,7 @@ public class CommonTests
                 HttpListenerContext context;
                 try { context = await listener.GetContextAsync(); }
                 catch (Exception) { return; }
+                context.Response.StatusCode = status;
                 context.Response.Headers["ETag"] = "\"v1\"";
                 if (context.Request.HttpMethod != "HEAD")
                 {
@@ -76,20 +77,46 @@ public class CommonTests
         Assert.Contains(0.25f, ratios);
         Assert.Equal(1f, sequential.ProgressRatio);
 
-        bool released = false;
+        bool released = false, waited = false;
         var parallel = new Parallel("parallel", 2);
         var failures = new List<Exception>();
         parallel.ExceptionAction = (task, exception) => failures.Add(exception);
-        parallel.AddTasks(new WaitForCondition(() => released) { TotalProgress = 10 },
-            new Custom(() => { throw new InvalidOperationException("boom"); }) { TotalProgress = 10 });
+        var waiting = new WaitForCondition(() => released) { TotalProgress = 10 };
+        parallel.AddTasks(waiting, new Custom(() => { throw new InvalidOperationException("boom"); }) { TotalProgress = 10 });
         parallel.Start();
+        IEnumerator WaitForTheTask()
+        {
+            yield return waiting.WaitUntilDone();
+            waited = true;
+        }
+        Coroutines.Add(WaitForTheTask());
         Play.UntilInTime(() => failures.Count > 0);
         for (int i = 0; i < 5; i++) FrameLoop.Step();
         Assert.False(parallel.IsDone);
+        Assert.False(waited);
         Assert.Equal(0.5f, parallel.ProgressRatio);
         released = true;
-        Play.UntilInTime(() => parallel.IsDone);
+        Play.UntilInTime(() => parallel.IsDone && waited);
         Assert.Equal("boom", Assert.Single(failures).Message);
+    }
+
+    [Fact]
+    public void ProcessOutputEndsAfterItsLastLine_EvenWhenReadAfterTheExit()
+    {
+        // The shell exits at once; its background child writes the last line later.
+        var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", new[] { "-c", "echo first; (sleep 0.3; echo last) &" })
+        {
+            RedirectStandardOutput = true,
+            UseShellExecute = false
+        });
+        var output = process.StandardOutputObservable();
+        process.WaitForExit();
+        System.Threading.Thread.Sleep(500);
+        var lines = new List<string>();
+        var completed = false;
+        output.Subscribe(lines.Add, () => completed = true);
+        Assert.True(completed);
+        Assert.Equal(new[] { "first", "last" }, lines);
     }
 
     [Fact]
@@ -177,6 +204,17 @@ public class CommonTests
         missing.Start();
         Play.UntilInTime(() => failures.Count > 0);
         Assert.Contains("not stored in cache", failures.Single().Message);
+
+        // A server that answers with an error page gives no bundle: the task fails.
+        failures.Clear();
+        var refused = new Sequential("refused") { ExceptionAction = (task, exception) => failures.Add(exception) };
+        using (Serve(Encoding.UTF8.GetBytes("<html>error</html>"), out root, 500))
+        {
+            refused.AddChainedTasks(new DownloadAndCreateBundle(root + "refused.bundle"), new CustomInput<AssetBundle>(b => { }));
+            refused.Start();
+            Play.UntilInTime(() => failures.Count > 0);
+        }
+        Assert.Contains("refused.bundle", failures.Single().Message);
 
         GameObject knight = null;
         var create = new Sequential("create");

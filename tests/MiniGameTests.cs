@@ -1,7 +1,9 @@
 // The mini-games through LRDApplication: MCQ, Puzzle and Market game, their instructions and congratulations.
+using System.Collections.Generic;
 using I2.Loc;
 using Telletia.Unity.Common;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MiniGameTests
@@ -68,10 +70,34 @@ public class MiniGameTests
         Assert.True(StaysAt(piece, new Vector3(690f, 810f, 0f)));
         Assert.False(Play.Ui<UICongratulations>().IsOn(true));
 
+        // Shown again, the puzzle goes on where it was.
+        Play.Ui<UIPuzzle>().On();
         Game.Drag("piece2", 1230f, 810f);
         Game.Drag("piece3", 690f, 270f);
         Game.Drag("piece4", 1230f, 270f);
         Congratulated("puzzle_congratulation");
+    }
+
+    [Fact]
+    public void Puzzle_ThreePieces_TheOneAloneInItsTrayIsPlacedAndFound()
+    {
+        Play.Start();
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            var pieces = scene.name == "PuzzleActivity" ? Stage.Get<List<PuzzleItem>>(Play.Ui<UIPuzzle>(), "pieces") : null;
+            if (pieces != null && pieces.Count == 4)
+            {
+                Object.DestroyImmediate(pieces[3].gameObject);
+                pieces.RemoveAt(3);
+            }
+        };
+        Play.OpenSpot<PuzzleActivity>();
+
+        var alone = Game.Find("piece2");
+        Assert.Equal(1, alone.transform.parent.childCount);
+        Assert.False(float.IsNaN(alone.transform.position.y));
+        Game.Drag("piece2", 1230f, 810f);
+        Assert.Equal("puzzleArea", alone.transform.parent.name);
     }
 
     [Fact]

@@ -75,6 +75,10 @@ public class Navigation360BonusTests : IDisposable
         Assert.True(Quaternion.Angle(Quaternion.Euler(0, 90, 0), camera.Rotation) < 1f);
         Game.Click("toggleButton");
         Assert.Equal(Navigation360CameraMode.TOUCH, camera.GetMode());
+        // Stopped, the camera counts as gyro: a toggle goes to touch.
+        camera.Stop();
+        camera.ToggleMode();
+        Assert.Equal(Navigation360CameraMode.TOUCH, camera.GetMode());
 
         Game.Click("buttonBack");
         Play.Until(() => Play.Current is MapActivity);
@@ -83,11 +87,18 @@ public class Navigation360BonusTests : IDisposable
         Assert.False(audio.isPlaying);
     }
 
-    [Fact]
-    public void Navigation360_SphereSpot_LoadsTheSphereSkyOnly()
+    [Theory]
+    [InlineData(Navigation360MappingMethod.SPHERE)]
+    [InlineData(Navigation360MappingMethod.HALFSPHERE)]
+    public void Navigation360_SphereOrHalfSphereSpot_LoadsTheSphereSkyOnly(Navigation360MappingMethod mappingMethod)
     {
         Play.Start();
-        Resources.Register("Navigation360Settings_0", () => Resources.Load<Navigation360Settings>("Navigation360Settings_9"));
+        Resources.Register("Navigation360Settings_0", () =>
+        {
+            var settings = Resources.Load<Navigation360Settings>("Navigation360Settings_9");
+            Stage.Set(settings, "mappingMethod", mappingMethod);
+            return settings;
+        });
         Play.OpenSpot<Navigation360Activity>();
         Assert.Equal("Navigation360_9_sphere", MapTexture(Sky("SPHERE").Maps[0]).name);
         Assert.All(Sky("BOX").Maps, map => Assert.Null(MapTexture(map)));

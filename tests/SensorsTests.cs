@@ -92,10 +92,13 @@ public class SensorsTests : IDisposable
         var magnetic = Observe(new GravitoMagneticOrientationSensor());
         var heading = Observe(new GravitoHeadingOrientationSensor());
         var filtered = Observe(new ComplementaryFilterOrientationSensor());
+        // Another filter follows its own compass, here the editor's still one.
+        var other = Observe(new ComplementaryFilterOrientationSensor(new DradaTia.EditorDebug.OrientationSensor(), BestSensors.Rotation));
         Game.Frames(4);
         AssertNear(east, magnetic.Last(), 0.1f);
         AssertNear(east, heading.Last(), 0.1f);
         AssertNear(east, filtered.Last(), 1f);
+        AssertNear(Quaternion.identity, other.Last(), 1f);
 
         // Once settled, the filter follows the gyroscope at once and the compass only slowly.
         Game.Frames(1000);

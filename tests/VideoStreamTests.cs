@@ -55,6 +55,8 @@ public class VideoStreamTests
         Assert.Equal(res.x / res.y, aspect, 4);
         Assert.Equal(cam.nearClipPlane, near, 3);
         Assert.Equal(cam.farClipPlane, far, 0);
+        // The scale of a rotated, unevenly scaled transform comes back from its matrix.
+        Assert.True((Matrix4x4.TRS(Vector3.one, Quaternion.Euler(0, 0, 90), new Vector3(2, 3, 4)).GetScale() - new Vector3(2, 3, 4)).magnitude < 1e-4f);
 
         // A point projected to pixels by the camera comes back through the calibrated focal and the shifted centre.
         var point = new Vector3(1.5f, -0.75f, -10f);
@@ -127,6 +129,15 @@ public class VideoStreamTests
         Assert.Equal(3, targets.Distinct().Count());
         Assert.Equal(6, shown.Count);
         for (int i = 2; i < 6; i++) Assert.Same(targets[i - 2], shown[i]);
+
+        // With a buffer of one, the one target is shown each frame.
+        var single = new DelayVideoStreamObservable(cam, ScaleMode.ScaleAndCrop, null, 1);
+        var shownSingle = new List<Texture>();
+        single.Subscribe(s => shownSingle.Add(s.Texture));
+        single.OnNext(new StreamedImage(Frame(1)));
+        Game.Frames(2);
+        Assert.Equal(2, shownSingle.Count);
+        Assert.All(shownSingle, t => Assert.Same(cam.targetTexture, t));
     }
 
     [Fact]

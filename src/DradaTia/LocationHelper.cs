@@ -33,9 +33,9 @@ namespace DradaTia
         {
             GeodesicData data = Geodesic.WGS84.Inverse(originLat, originLon, location.Latitude, location.Longitude);
 
-            // azi2 is the bearing at the target point in degrees clockwise from north, so a point
+            // azi1 is the bearing at the origin in degrees clockwise from north, so a point
             // 100 m due east gives x near 100 and z near 0.
-            float angleRad = (float) data.azi2 * Mathf.Deg2Rad;
+            float angleRad = (float) data.azi1 * Mathf.Deg2Rad;
 
             var x = (float)data.s12 * Mathf.Sin(angleRad);
             var z = (float)data.s12 * Mathf.Cos(angleRad);

@@ -11,7 +11,7 @@ namespace GeographicLib
     public partial class GeodesicData
     {
         public double s12;
-        public double azi2;
+        public double azi1;
     }
 
     public partial class Geodesic
@@ -53,7 +53,7 @@ namespace GeographicLib
             return new GeodesicData
             {
                 s12 = b * A * (sigma - dS),
-                azi2 = Math.Atan2(cosU1 * sinL, -sinU1 * cosU2 + cosU1 * sinU2 * cosL) / rad
+                azi1 = Math.Atan2(cosU2 * sinL, cosU1 * sinU2 - sinU1 * cosU2 * cosL) / rad
             };
         }
 

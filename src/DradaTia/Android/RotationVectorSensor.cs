@@ -13,7 +13,7 @@ namespace DradaTia.Android
 
         public IDisposable Subscribe(global::System.IObserver<Quaternion> observer)
         {
-            return ((global::System.IObservable<float[]>)this).Select(v => new Quaternion(v[3], v[0], v[1], v[2])).Subscribe(observer);
+            return ((global::System.IObservable<float[]>)this).Select(v => new Quaternion(v[0], v[1], v[2], v[3])).Subscribe(observer);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace DradaTia.Telletia
 {   
     public class ComplementaryFilterOrientationSensor : IObservableOrientationSensor
     {
-        private static global::System.IObservable<Quaternion> observable;
+        private global::System.IObservable<Quaternion> observable;
 
         private const float MaxAngleCorrection = -1.0f; // Maximum angle of correction in degrees. Use negative value to ignore it.
         private const float CorrectionSpeed = 0.001f;

@@ -1,8 +1,8 @@
 /*
  * Turns a child process's redirected standard output and error streams into UniRx sequences of
- * text lines. Each method turns on exit events, wraps the line event and the exit event as
- * observables, and ends the line sequence when the process exits. It drops null data and starts
- * asynchronous reading before returning.
+ * text lines. Each method turns on exit events, wraps the line event as an observable, and ends
+ * the line sequence at the end of the stream (null data), replaying the lines to each subscriber.
+ * It starts asynchronous reading before returning.
  */
 using System;
 using System.Diagnostics;
@@ -14,7 +14,7 @@ namespace Telletia.Common
     {
         public static System.IObservable<string> StandardOutputObservable(this Process process)
         {
-            // Without this, Exited is never raised, so TakeUntil would never end the sequence.
+            // Lets callers be told of the exit through Exited.
             process.EnableRaisingEvents = true;
 
             var outputEvent = Observable.FromEventPattern<DataReceivedEventHandler, DataReceivedEventArgs>(
@@ -22,19 +22,16 @@ namespace Telletia.Common
                 h => process.OutputDataReceived += h,
                 h => process.OutputDataReceived -= h);
 
-            var processExitEvent = Observable.FromEventPattern<EventHandler, EventArgs>(
-                handler => new EventHandler(handler.Invoke),
-                h => process.Exited += h,
-                h => process.Exited -= h);
-
-            // Null Data marks the stream closing, so it is filtered out instead of being emitted.
+            // Null Data marks the stream closing, after the last line even once the process has
+            // exited, so it ends the sequence instead of being emitted.
             var observableLog = outputEvent
-                .TakeUntil(processExitEvent)
-                .Where(e => e.EventArgs.Data != null)
-                .Select(e => e.EventArgs.Data);
+                .TakeWhile(e => e.EventArgs.Data != null)
+                .Select(e => e.EventArgs.Data)
+                .Replay();
+            observableLog.Connect();
 
-            // Reading starts before anyone subscribes, so lines raised before a subscription is
-            // attached are not seen; the process must already be started with output redirected.
+            // Reading starts before anyone subscribes; the lines are replayed to each subscriber,
+            // so none is lost. The process must already be started with output redirected.
             process.BeginOutputReadLine();
 
             return observableLog;
@@ -48,14 +45,11 @@ namespace Telletia.Common
                 handler => new DataReceivedEventHandler(handler.Invoke),
                 h => process.ErrorDataReceived += h,
                 h => process.ErrorDataReceived -= h);
-            var processExitEvent = Observable.FromEventPattern<EventHandler, EventArgs>(
-                handler => new EventHandler(handler.Invoke),
-                h => process.Exited += h,
-                h => process.Exited -= h);
             var observableLog = outputEvent
-                .TakeUntil(processExitEvent)
-                .Where(e => e.EventArgs.Data != null)
-                .Select(e => e.EventArgs.Data);
+                .TakeWhile(e => e.EventArgs.Data != null)
+                .Select(e => e.EventArgs.Data)
+                .Replay();
+            observableLog.Connect();
             // The same precondition holds here: the error stream must be redirected and the
             // process started.
             process.BeginErrorReadLine();

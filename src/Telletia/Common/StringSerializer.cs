@@ -163,7 +163,9 @@ namespace Telletia.Common {
 
       if (type.IsEnum) {
         uint enumValue;
-        uint.TryParse(value, out enumValue);
+        if (!uint.TryParse(value, out enumValue)) {
+          throw new Exception("Failed converting string \"" + value + "\" to type " + type);
+        }
         return Enum.ToObject(type, enumValue);
       }
 

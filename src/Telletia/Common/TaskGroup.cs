@@ -232,6 +232,11 @@ namespace Telletia.Common
                 var localTask = task;
                 task.ExceptionAction += (exception) =>
                 {
+                    // Only the group that holds the task reports its errors
+                    if (localTask.Group != this)
+                    {
+                        return;
+                    }
                     if (exceptionAction != null)
                     {
                         exceptionAction(localTask, exception);

@@ -112,6 +112,7 @@ namespace Telletia.VideoStream
                 // Reads the service-name constant from Context instead of hard-coding its value.
                 AndroidJavaClass contextJC = new AndroidJavaClass("android.content.Context");
                 string CAMERA_SERVICE = contextJC.GetStatic<string>("CAMERA_SERVICE");
+                contextJC.Dispose();
 
                 using (AndroidJavaObject manager = unityActivityJO.Call<AndroidJavaObject>("getSystemService", CAMERA_SERVICE))
                 {

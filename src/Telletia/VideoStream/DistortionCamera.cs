@@ -14,7 +14,7 @@ namespace Telletia.VideoStream
     public class DistortionCamera : PinholeCamera
     {
         /// <summary>
-        /// Assigned in Awake and again in OnEnable; OnDisable destroys the current one.
+        /// Assigned in Awake and again in OnEnable, which destroys the one before; OnDisable destroys the current one.
         /// </summary>
         protected Material material;
 
@@ -81,6 +81,10 @@ namespace Telletia.VideoStream
                 return;
             }
 
+            if (material)
+            {
+                DestroyImmediate(material);
+            }
             material = new Material(shader);
         }
 

@@ -41,6 +41,7 @@ namespace Telletia.VideoStream
             if (unityCam.orthographic)
             {
                 enabled = false;
+                return;
             }
             // Rebuilt every frame, so changes to the field of view, clip planes, aspect or centre
             // take effect without calling Apply.

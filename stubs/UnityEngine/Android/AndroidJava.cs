@@ -27,6 +27,7 @@ namespace UnityEngine
     public partial class AndroidJavaProxy
     {
         public AndroidJavaProxy(string javaInterface) { }
+        public virtual bool equals(AndroidJavaObject obj) { return false; }
     }
 
     public static partial class AndroidJNI

@@ -66,11 +66,11 @@ namespace Telletia.Common.Tasks
                     }
 
                     DownloadHandlerAssetBundle downloadHandler = (DownloadHandlerAssetBundle)request.downloadHandler;
-                    if (request.isDone && (request.isError || downloadHandler.assetBundle != null))
+                    if (request.isDone)
                     {
-                        if (request.isError)
+                        if (request.isError || downloadHandler.assetBundle == null)
                         {
-                            Subject.OnError(new Exception(request.error));
+                            Subject.OnError(new Exception(request.isError ? request.error : "Failed creating a bundle from " + uri));
                             Status = TaskStatus.Done;
 
                             Memory.DisposeAndSetNull(ref request);

@@ -56,6 +56,7 @@ namespace Telletia.Common.Tasks
 
           if (!texture.LoadImage(this.data, this.markNonReadable))
           {
+            UnityEngine.Object.Destroy(texture);
             this.Subject.OnError(new Exception("Failed to load a texture"));
             this.Status = TaskStatus.Done;
 

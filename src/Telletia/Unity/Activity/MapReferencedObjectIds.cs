@@ -9,7 +9,7 @@ namespace Telletia.Unity.Activity
 	public enum MapReferencedObjectIds
 	{
 		NONE = 0,
-		UI_MAP = 0,
+		UI_MAP = 1,
 		MAP_SETTINGS_CONTAINER = 100,
 	}
 }

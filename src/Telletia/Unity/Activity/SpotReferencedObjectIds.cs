@@ -9,7 +9,7 @@ namespace Telletia.Unity.Activity
 	public enum SpotReferencedObjectIds
 	{
 		NONE = 0,
-		UI_SPOT = 0,
+		UI_SPOT = 1,
 		MAP_SETTINGS_CONTAINER = 100,
 	}
 }

@@ -59,7 +59,7 @@ namespace Telletia.VideoStream.Observers
 
         public UnityCameraBackgroundObserver(Camera cam, ScaleMode scaleMode, Shader shader = null)
             : this(cam, scaleMode, new Material(shader != null ? shader : Shader.Find("Unlit/Texture")))
-        {  }
+        { Disposable.Create(() => UnityEngine.Object.Destroy(material)).AddTo(this); }
 
         public UnityCameraBackgroundObserver(Camera cam, ScaleMode scaleMode, Material material)
         {

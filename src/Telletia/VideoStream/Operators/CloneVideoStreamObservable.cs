@@ -86,6 +86,10 @@ namespace Telletia.VideoStream.Operators {
                         RenderTexture.active = prevRt;
                         dst.Apply();
                     }
+
+                    if (tmpRt != src) {
+                        UnityEngine.Object.Destroy(tmpRt);
+                    }
                 }
 
                 return dst;

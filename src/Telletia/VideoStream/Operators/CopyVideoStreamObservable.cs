@@ -78,6 +78,10 @@ namespace Telletia.VideoStream.Operators {
                 dst.ReadPixels(new Rect(0,0,width,height), 0, 0);
                 RenderTexture.active = prevRt;
                 dst.Apply();
+
+                if (tmpRt != src) {
+                    UnityEngine.Object.Destroy(tmpRt);
+                }
             }
         }
     }

@@ -25,7 +25,7 @@ namespace Telletia.VideoStream.Operators {
 
                             int readIndex = currentRenderTextureIndex + 2;
                             if (readIndex >= bufferSize) {
-                                readIndex -= bufferSize;
+                                readIndex %= bufferSize;
                             }
 
                             subject.OnNext(new StreamedImage(targetRenderTextures[readIndex]));
@@ -38,7 +38,7 @@ namespace Telletia.VideoStream.Operators {
                             cam.targetTexture = targetRenderTextures[currentRenderTextureIndex];
 
                             return frameCount;
-                      }).Subscribe();
+                      }).Subscribe().AddTo(this);
         }
 
         public IDisposable Subscribe(IObserver<StreamedImage> observer) {
@@ -68,6 +68,7 @@ namespace Telletia.VideoStream.Operators {
                     rt.anisoLevel = 1;
                     rt.useMipMap = false;
                     targetRenderTextures[i] = rt;
+                    Disposable.Create(() => UnityEngine.Object.Destroy(rt)).AddTo(this);
                 }
                 cam.targetTexture = targetRenderTextures[0];
             }

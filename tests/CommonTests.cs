@@ -104,14 +104,14 @@ public class CommonTests
     public void ProcessOutputEndsAfterItsLastLine_EvenWhenReadAfterTheExit()
     {
         // The shell exits at once; its background child writes the last line later.
-        var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", new[] { "-c", "echo first; (sleep 0.3; echo last) &" })
+        using var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", new[] { "-c", "echo first; (sleep 0.3; echo last) &" })
         {
             RedirectStandardOutput = true,
             UseShellExecute = false
         });
         var output = process.StandardOutputObservable();
+        // Waits for the end of the redirected output too.
         process.WaitForExit();
-        System.Threading.Thread.Sleep(500);
         var lines = new List<string>();
         var completed = false;
         output.Subscribe(lines.Add, () => completed = true);
@@ -198,23 +198,22 @@ public class CommonTests
         Run(download());
         Assert.Equal("hello", text);
 
-        var failures = new List<Exception>();
-        var missing = new Sequential("missing") { ExceptionAction = (task, exception) => failures.Add(exception) };
-        missing.AddChainedTasks(new DownloadAndCreateBundle(root + "missing.bundle"), new CustomInput<AssetBundle>(b => { }));
-        missing.Start();
-        Play.UntilInTime(() => failures.Count > 0);
-        Assert.Contains("not stored in cache", failures.Single().Message);
+        Func<string, string> failure = uri =>
+        {
+            var failures = new List<Exception>();
+            var failing = new Sequential("failing") { ExceptionAction = (task, exception) => failures.Add(exception) };
+            failing.AddChainedTasks(new DownloadAndCreateBundle(uri), new CustomInput<AssetBundle>(b => { }));
+            failing.Start();
+            Play.UntilInTime(() => failures.Count > 0);
+            return failures.Single().Message;
+        };
+        Assert.Contains("not stored in cache", failure(root + "missing.bundle"));
 
         // A server that answers with an error page gives no bundle: the task fails.
-        failures.Clear();
-        var refused = new Sequential("refused") { ExceptionAction = (task, exception) => failures.Add(exception) };
         using (Serve(Encoding.UTF8.GetBytes("<html>error</html>"), out root, 500))
         {
-            refused.AddChainedTasks(new DownloadAndCreateBundle(root + "refused.bundle"), new CustomInput<AssetBundle>(b => { }));
-            refused.Start();
-            Play.UntilInTime(() => failures.Count > 0);
+            Assert.Contains("refused.bundle", failure(root + "refused.bundle"));
         }
-        Assert.Contains("refused.bundle", failures.Single().Message);
 
         GameObject knight = null;
         var create = new Sequential("create");

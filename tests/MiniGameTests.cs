@@ -84,9 +84,9 @@ public class MiniGameTests
         Play.Start();
         SceneManager.sceneLoaded += (scene, mode) =>
         {
-            var pieces = scene.name == "PuzzleActivity" ? Stage.Get<List<PuzzleItem>>(Play.Ui<UIPuzzle>(), "pieces") : null;
-            if (pieces != null && pieces.Count == 4)
+            if (scene.name == "PuzzleActivity")
             {
+                var pieces = Stage.Get<List<PuzzleItem>>(Play.Ui<UIPuzzle>(), "pieces");
                 Object.DestroyImmediate(pieces[3].gameObject);
                 pieces.RemoveAt(3);
             }

@@ -256,9 +256,7 @@ namespace GarleRen
             Vector2 screenPos1Percent = new Vector2(screenPos1.x * 100 / Screen.width, screenPos1.y * 100 / Screen.height);
             Vector2 screenPos2Percent = new Vector2(screenPos2.x * 100 / Screen.width, screenPos2.y * 100 / Screen.height);
 
-            float dist = Vector2.Distance(screenPos1Percent, screenPos2Percent);
-
-            return dist;
+            return Vector2.Distance(screenPos1Percent, screenPos2Percent);
         }
 
         protected void doZoom(Lean.Touch.LeanFinger finger)
@@ -299,11 +297,9 @@ namespace GarleRen
             }
         }
 
-        public static Vector2 Percent(Vector2 testPosition)
+        public static Vector2 Percent(Vector2 screenDelta)
         {
-            Vector2 result = new Vector2(testPosition.x / Screen.width, testPosition.y / Screen.height);
-
-            return result;
+            return new Vector2(screenDelta.x / Screen.width, screenDelta.y / Screen.height);
         }
 
         public void Refresh(Vector2 dragMove)

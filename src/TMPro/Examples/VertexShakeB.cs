@@ -52,7 +52,7 @@ namespace TMPro.Examples
 
         void Start()
         {
-            StartCoroutine(AnimateVertexColors());
+            StartCoroutine(ShakeVertices());
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace TMPro.Examples
         /// <summary>
         /// Method to shake the vertices of a TMP Text object.
         /// </summary>
-        IEnumerator AnimateVertexColors()
+        IEnumerator ShakeVertices()
         {
             // Force an update of the mesh 
             m_TextComponent.ForceMeshUpdate();

@@ -40,9 +40,9 @@ namespace DradaTia.Android
             this.accelero = accelero;
             this.compass = compass;
             cSensorManager = new AndroidJavaClass("android.hardware.SensorManager");
-            using (AndroidJavaObject aSensorManager = AndroidActivity.Get().Call<AndroidJavaObject>("getApplicationContext"))
-            using (AndroidJavaObject aSensorService = aSensorManager.Call<AndroidJavaObject>("getSystemService", "window"))
-                display = aSensorService.Call<AndroidJavaObject>("getDefaultDisplay");
+            using (AndroidJavaObject context = AndroidActivity.Get().Call<AndroidJavaObject>("getApplicationContext"))
+            using (AndroidJavaObject window = context.Call<AndroidJavaObject>("getSystemService", "window"))
+                display = window.Call<AndroidJavaObject>("getDefaultDisplay");
         }
 
         public bool IsSupported => accelero.IsSupported && compass.IsSupported;

@@ -23,7 +23,7 @@ namespace DradaTia.Telletia
 
         public ComplementaryFilterOrientationSensor(IObservableOrientationSensor compass, IObservableRotationSensor gyro, float maxAngleCorrection = MaxAngleCorrection, float correctionSpeed = CorrectionSpeed, float initializationSpeed = InitializationSpeed)
         {
-            isSupported = ((IObservableSensor)compass).IsSupported && ((IObservableSensor)gyro).IsSupported;
+            isSupported = compass.IsSupported && gyro.IsSupported;
 
             if(observable == null) {
                 observable = gyro.ZipLatest(compass, (orientation, heading) =>

@@ -7,7 +7,7 @@ namespace DradaTia.EditorDebug
 {
 	public class LocationSensor : IObservableLocationSensor
 	{
-		public static Vector3 Origin = new Vector3(-1.6484f, 0f, 48.1627f);
+		public static Vector3 Origin = new Vector3(Location.TELLETIA_LON, 0f, Location.TELLETIA_LAT);
 
 		private static Transform staticDummy;
 		private static readonly IObservable<Location> observable = Observable.EveryUpdate().DoOnSubscribe(OnSubscribe).DoOnCancel(OnCancel).Select(_ => staticDummy)

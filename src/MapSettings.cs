@@ -1,35 +1,26 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
-public class MapSettingsContainer : MonoBehaviour {
+//==============================================
+// Class
+//==============================================
+public class MapSettings : ScriptableObject {
 
-    [SerializeField]
-    private MapSettings mapSettings;
+	//==============================================
+	// Private/Protected AttributesPrivate Methods
+	//==============================================
+	[SerializeField] private Vector2 gpsLocationUpLeft = Vector2.zero;
+	[SerializeField] private Vector2 gpsLocationDownRight = Vector2.zero;
+	[SerializeField] private Texture backgroundMap = null;
+	[SerializeField] private List<MapSpotSettings> spots = null;
+	[SerializeField] private List<Vector2> places = null;
 
-    public MapSettings MapSettings {
-        get {
-            return mapSettings;
-        }
-    }
-}
-
-
-
-[Serializable]
-public class DruidItems {
-
-    [SerializeField]
-    private MapDruid[] druidItems;
-
-    public void Unlock() {
-        foreach (MapDruid item in druidItems) {
-            item.On();
-        }
-    }
-
-    public void Lock() {
-        foreach (MapDruid item in druidItems) {
-            item.Off();
-        }
-    }
+	//==============================================
+	// Get/Set Variables
+	//==============================================
+	public Vector2 GpsLocationUpLeft { get { return gpsLocationUpLeft; } }
+	public Vector2 GpsLocationDownRight { get { return gpsLocationDownRight; } }
+	public Texture BackgroundMap { get { return backgroundMap; } }
+	public List<MapSpotSettings> Spots { get { return spots; } }
+	public List<Vector2> Places { get { return places; } }
 }

@@ -434,7 +434,7 @@ public class Navigation360Camera : StandardToggleObject
 
     // Transition var
     private float gyroToTouchRotationZBegin;
-    private float gyroToTouchRotationZEnd;
+    private float gyroToTouchTimeBegin;
     private float gyroToTouchTimeFactor;
 
     /// <summary>
@@ -452,7 +452,7 @@ public class Navigation360Camera : StandardToggleObject
             // Stock rotation and time used
             gyroToTouchRotationZBegin = transform.localEulerAngles.z;
             gyroToTouchTimeFactor = (4.0f * Mathf.Abs(Mathf.DeltaAngle(0.0f, gyroToTouchRotationZBegin))) / 360.0f;
-            gyroToTouchRotationZEnd = Time.time;
+            gyroToTouchTimeBegin = Time.time;
         }
     }
 
@@ -462,7 +462,7 @@ public class Navigation360Camera : StandardToggleObject
     private void StateTransitionToTouchUpdate()
     {
         // Transition animation
-        float time = (Time.time - gyroToTouchRotationZEnd) / gyroToTouchTimeFactor;
+        float time = (Time.time - gyroToTouchTimeBegin) / gyroToTouchTimeFactor;
         if (time < 1f)
         {
             transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, Mathf.LerpAngle(gyroToTouchRotationZBegin, 0, time));

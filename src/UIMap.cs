@@ -105,10 +105,10 @@ public class UIMap : AdaptiveUserInterface, IUserInterfaceMap {
 
 		rectMap = Rect.MinMaxRect(mapSettings.GpsLocationUpLeft.x, mapSettings.GpsLocationUpLeft.y, mapSettings.GpsLocationDownRight.x, mapSettings.GpsLocationDownRight.y);
 
-		float maxLongitude = float.MaxValue;
-		float minLongitude = float.MinValue;
-		float minLatitude = float.MinValue;
-		float maxLatitude = float.MaxValue;
+		float minLongitude = float.MaxValue;
+		float maxLongitude = float.MinValue;
+		float maxLatitude = float.MinValue;
+		float minLatitude = float.MaxValue;
 
 		foreach (DruidItems item in druidItems) {
 			item.Lock();
@@ -142,25 +142,25 @@ public class UIMap : AdaptiveUserInterface, IUserInterfaceMap {
 
 			spotButtons.Add(mapButton);
 
-			if (spotSettings.GpsLocation.x < maxLongitude) maxLongitude = spotSettings.GpsLocation.x;
-			if (spotSettings.GpsLocation.x > minLongitude) minLongitude = spotSettings.GpsLocation.x;
-			if (spotSettings.GpsLocation.y > minLatitude) minLatitude = spotSettings.GpsLocation.y;
-			if (spotSettings.GpsLocation.y < maxLatitude) maxLatitude = spotSettings.GpsLocation.y;
+			if (spotSettings.GpsLocation.x < minLongitude) minLongitude = spotSettings.GpsLocation.x;
+			if (spotSettings.GpsLocation.x > maxLongitude) maxLongitude = spotSettings.GpsLocation.x;
+			if (spotSettings.GpsLocation.y > maxLatitude) maxLatitude = spotSettings.GpsLocation.y;
+			if (spotSettings.GpsLocation.y < minLatitude) minLatitude = spotSettings.GpsLocation.y;
 		}
 
 		// On parcourt les places
 		foreach (Vector2 place in mapSettings.Places) {
-			if (place.x < maxLongitude) maxLongitude = place.x;
-			if (place.x > minLongitude) minLongitude = place.x;
-			if (place.y > minLatitude) minLatitude = place.y;
-			if (place.y < maxLatitude) maxLatitude = place.y;
+			if (place.x < minLongitude) minLongitude = place.x;
+			if (place.x > maxLongitude) maxLongitude = place.x;
+			if (place.y > maxLatitude) maxLatitude = place.y;
+			if (place.y < minLatitude) minLatitude = place.y;
 		}
 
 		foreach (MapDruidCounter druidCounter in druidCounters) {
 			druidCounter.SetDruidCount(countSpotUnlock, mapSettings.Spots.Count);
 		}
 
-		rectCrop = Rect.MinMaxRect(maxLongitude, minLatitude, minLongitude, maxLatitude);
+		rectCrop = Rect.MinMaxRect(minLongitude, maxLatitude, maxLongitude, minLatitude);
 		isInitialized = true;
 
 		CropMap();

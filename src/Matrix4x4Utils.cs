@@ -22,12 +22,12 @@ public static class Matrix4x4Utils {
 	/// matrix diag(2, 3, 4) gives (2, 3, 4), rotated or not.
 	/// </summary>
 	public static Vector3 GetScale(this Matrix4x4 matrix) {
-		var tModel = matrix.GetColumn(0);
-		var lModel = matrix.GetColumn(1);
-		var dModel = matrix.GetColumn(2);
-		float scaleX = Mathf.Sqrt(tModel.x * tModel.x + tModel.y * tModel.y + tModel.z * tModel.z);
-		float scaleY = Mathf.Sqrt(lModel.x * lModel.x + lModel.y * lModel.y + lModel.z * lModel.z);
-		float scaleZ = Mathf.Sqrt(dModel.x * dModel.x + dModel.y * dModel.y + dModel.z * dModel.z);
+		var xAxis = matrix.GetColumn(0);
+		var yAxis = matrix.GetColumn(1);
+		var zAxis = matrix.GetColumn(2);
+		float scaleX = Mathf.Sqrt(xAxis.x * xAxis.x + xAxis.y * xAxis.y + xAxis.z * xAxis.z);
+		float scaleY = Mathf.Sqrt(yAxis.x * yAxis.x + yAxis.y * yAxis.y + yAxis.z * yAxis.z);
+		float scaleZ = Mathf.Sqrt(zAxis.x * zAxis.x + zAxis.y * zAxis.y + zAxis.z * zAxis.z);
 
 		return new Vector3 (scaleX, scaleY, scaleZ);
 	}

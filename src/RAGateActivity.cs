@@ -272,9 +272,9 @@ public class RAGateActivity : AbstractRAActivity<IUserInterfaceRAGate>
 
     private void StateSendingBegin(object param)
     {
-        string [] array = param as string[];
+        string [] nameAndMail = param as string[];
 
-        mailController.Start(new Mail[] { new Mail(array[0], array[1], Convert.ToBase64String(currentScreenshot.EncodeToPNG())) });
+        mailController.Start(new Mail[] { new Mail(nameAndMail[0], nameAndMail[1], Convert.ToBase64String(currentScreenshot.EncodeToPNG())) });
         mailController.SendingEnd += OnSendingMailEnd;
     }
 

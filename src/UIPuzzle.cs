@@ -101,7 +101,7 @@ public class UIPuzzle : AdaptiveUserInterface, IUserInterfacePuzzle
 		foreach (PuzzleItem piece in pieces) {
 
 			// Création de l'emplacement
-			GameObject spot = (GameObject)Instantiate (prefab);
+			GameObject spot = Instantiate (prefab);
 			spot.name = piece.name + "_spot";
 			spot.transform.parent = piece.transform.parent;
 			RectTransform spotRectTransform = spot.GetComponent<RectTransform> ();

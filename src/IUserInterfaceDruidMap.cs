@@ -6,7 +6,7 @@ public interface IUserInterfaceDruidMap : Telletia.Unity.UI.IAdaptiveUserInterfa
                                           Telletia.Unity.UI.IUserInterfaceBase,
                                           Telletia.Unity.Common.IMecanimedToggleObject {
 	
-	void SetData (DruidSettings mapSettings);
+	void SetData (DruidSettings druidSettings);
 	void SetLocation (Location location);
 	event Action DruidFound;
 }

@@ -85,7 +85,7 @@ public class UIRAActivity : UserInterface, IUserInterfaceRAActivity
     public override void On()
     {
         base.On();
-        slider.onValueChanged.AddListener(OnScrollbarValueChanged);
+        slider.onValueChanged.AddListener(OnSliderValueChanged);
         // The value is set after the listener is attached, so a change to 0.5 reaches
         // CalibrationForceChanged and subscribers start from the midpoint; if the slider is
         // already at 0.5 no event fires.
@@ -96,11 +96,11 @@ public class UIRAActivity : UserInterface, IUserInterfaceRAActivity
     {
         // Removing the listener first keeps slider changes made while the screen is hidden from
         // reaching subscribers.
-        slider.onValueChanged.RemoveListener(OnScrollbarValueChanged);
+        slider.onValueChanged.RemoveListener(OnSliderValueChanged);
         base.Off();
     }
 
-    private void OnScrollbarValueChanged(float value)
+    private void OnSliderValueChanged(float value)
     {
         OnCalibrationForceChanged(value);
     }

@@ -2,11 +2,6 @@ using UnityEngine;
 
 namespace Telletia.Common
 {
-	public interface ISingleton
-	{
-		void Initialize();
-	}
-
 	public enum TaskGroupFillTotalProgressMode
 	{
 		SetAsAverage = 0,

@@ -1,0 +1,7 @@
+namespace Telletia.Common
+{
+	public interface ISingleton
+	{
+		void Initialize();
+	}
+}

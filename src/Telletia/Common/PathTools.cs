@@ -11,17 +11,17 @@ namespace Telletia.Common
     {
         public static string GetRelativePath(string path, string directory)
         {
-            var actionListDirectoryUri = new Uri(path);
+            var pathUri = new Uri(path);
             // The trailing separator makes Uri treat the directory as a folder; without it, /a/b
             // and /a/b/c.txt would resolve against /a and give b/c.txt instead of c.txt.
             if (!directory.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 directory += Path.DirectorySeparatorChar;
 
-            var folderNameUri = new Uri(directory);
+            var directoryUri = new Uri(directory);
             // Uri output uses forward slashes and percent escapes, so both are turned back into
             // native form.
             return Uri.UnescapeDataString(
-                folderNameUri.MakeRelativeUri(actionListDirectoryUri).ToString().Replace('/', Path.DirectorySeparatorChar));
+                directoryUri.MakeRelativeUri(pathUri).ToString().Replace('/', Path.DirectorySeparatorChar));
         }
 
         public static string ChangeFilename(string filepath, string newFilename)

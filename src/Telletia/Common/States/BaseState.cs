@@ -532,17 +532,17 @@ namespace Telletia.Common.States {
             bool wasGoingUp = false;
 
             while (foundState != -1) {
-              var state1 = AllStates[foundState];
+              var pathState = AllStates[foundState];
               bool isGoingUp = false;
               if (parent[foundState] != -1) {
-                var state2 = AllStates[parent[foundState]];
-                isGoingUp = state1.parent != state2;
+                var predecessorState = AllStates[parent[foundState]];
+                isGoingUp = pathState.parent != predecessorState;
               }
 
               // do not add the element that is going up in case we are changing directly to a parent state
               // i.e. we will have duplicates of two adjacent elements that are going up
               if (path.Count == 0 || wasGoingUp || isGoingUp == previousIsGoingUp)
-                path.Add(new StatePathElement(state1, isGoingUp));
+                path.Add(new StatePathElement(pathState, isGoingUp));
 
               if (isGoingUp != previousIsGoingUp)
                 wasGoingUp = true;

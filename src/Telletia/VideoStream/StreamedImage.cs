@@ -72,10 +72,10 @@ namespace Telletia.VideoStream {
         public StreamedImage SetAspect (float aspect, ScaleMode scaleMode = ScaleMode.ScaleAndCrop) {
             float w = Width;
             float h = Height;
-            float ta = w / h;
+            float imageAspect = w / h;
             Rect rect = new Rect(0, 0, 1, 1);
-            rect.width = aspect / ta;
-            rect.height = ta / aspect;
+            rect.width = aspect / imageAspect;
+            rect.height = imageAspect / aspect;
             rect.x = (1 - rect.width) / 2;
             rect.y = (1 - rect.height) / 2;
 
@@ -84,7 +84,7 @@ namespace Telletia.VideoStream {
                 case ScaleMode.StretchToFill: rect.Set(0, 0, 1, 1); break;
                 /* Minimize area within given area; some cropping can be included */
                 case ScaleMode.ScaleAndCrop:
-                    if (ta < aspect) {
+                    if (imageAspect < aspect) {
                         rect.x = 0;
                         rect.width = 1;
                     } else {
@@ -94,7 +94,7 @@ namespace Telletia.VideoStream {
                     break;
                 /* Maximize area within given area without cropping */
                 case ScaleMode.ScaleToFit:
-                    if (ta < aspect) {
+                    if (imageAspect < aspect) {
                         rect.y = 0;
                         rect.height = 1;
                     } else {

@@ -17,12 +17,11 @@ namespace Telletia.Common
                 var hashBytes = md5.ComputeHash(data);
                 // The 16 digest bytes are read as four 32-bit words at offsets 0, 4, 8 and 12, in
                 // the platform's byte order, and cast to unsigned.
-                var hash = new Hash128(
+                return new Hash128(
                     (uint)BitConverter.ToInt32(hashBytes, 0),
                     (uint)BitConverter.ToInt32(hashBytes, 4),
                     (uint)BitConverter.ToInt32(hashBytes, 8),
                     (uint)BitConverter.ToInt32(hashBytes, 12));
-                return hash;
             }
         }
 

@@ -21,8 +21,7 @@ namespace Telletia.VideoStream
         {
             // Dividing by the ratio narrows the angle when the background is stretched: 60 degrees
             // with a ratio of 1.2 gives 50.
-            float verticalfov = AndroidPlugin.GetVerticalViewAngle(p_i_CameraID) / p_BackgroundRatios.y;
-            return verticalfov;
+            return AndroidPlugin.GetVerticalViewAngle(p_i_CameraID) / p_BackgroundRatios.y;
         }
 
         /// <summary>
@@ -38,8 +37,7 @@ namespace Telletia.VideoStream
             float verticalfov = AndroidPlugin.GetVerticalViewAngle(p_i_CameraID) / p_BackgroundRatios.y;
             // The focal length is computed against the tracking image height, so it matches the
             // resolution passed in rather than the screen.
-            float focal = CameraUtils.Fov2Focal(verticalfov, p_TrackingResolution.y);
-            return focal;
+            return CameraUtils.Fov2Focal(verticalfov, p_TrackingResolution.y);
         }
 
         /// <summary>

@@ -264,7 +264,7 @@ namespace Telletia.Common
 
         private IEnumerator WaitUntilDoneImpl()
         {
-            while ((int)status < (int)TaskStatus.Done)
+            while (status < TaskStatus.Done)
             {
                 yield return null;
             }
